@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class ButtonMoveMode : MonoBehaviour
+{
+        [SerializeField] private ButtonMoveModeType _buttonType;
+
+        private void Awake()
+        {
+                GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+                {
+                        if (_buttonType == ButtonMoveModeType.Offset)
+                        {
+                                GameConfig.MoveMode = 0;
+                        }
+                        else
+                        {
+                                GameConfig.MoveMode = 1;
+                        }
+                        if (GameEvent.OnMoveModeChanged != null)
+                        {
+                                GameEvent.OnMoveModeChanged();
+                        }
+                });
+
+                GameEvent.OnMoveModeChanged += () =>
+                {
+                        UpdateState();
+                };
+                UpdateState();
+        }
+
+        private void UpdateState()
+        {
+                if (_buttonType == ButtonMoveModeType.Offset)
+                {
+                        if (GameConfig.MoveMode == 0)
+                        {
+                                transform.GetChild(0).gameObject.SetActive(true);
+                        }
+                        else
+                        {
+                                transform.GetChild(0).gameObject.SetActive(false);
+                        }
+                }
+                else
+                {
+                        if (GameConfig.MoveMode == 1)
+                        {
+                                transform.GetChild(0).gameObject.SetActive(true);
+                        }
+                        else
+                        {
+                                transform.GetChild(0).gameObject.SetActive(false);
+                        }
+                }
+        }
+}

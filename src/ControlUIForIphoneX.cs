@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ControlUIForIphoneX : MonoBehaviour
+{
+        void Start()
+        {
+                gameObject.SetActive(false);
+        }
+}

@@ -1,0 +1,3 @@
+public class Drone4Attack : DroneAttack
+{
+}

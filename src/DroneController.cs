@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class DroneController : MonoBehaviour
+{
+	public static int CurDroneIndex;
+
+	public DroneAttack CurDrone;
+
+	private void Awake()
+	{
+		HideAllPlayers();
+	}
+
+	public void StartAttack()
+	{
+		CurDrone.StartAttack();
+	}
+
+	public void StopAttack()
+	{
+		CurDrone.StopAttack();
+	}
+
+	public void ChangeDrone(int droneIndex)
+	{
+		if (CurDroneIndex == -1 || CurDroneIndex == -2)
+		{
+			HideAllPlayers();
+			return;
+		}
+		if (CurDrone != null)
+		{
+			CurDrone.StopAttack();
+			CurDrone.gameObject.SetActive(value: false);
+		}
+		CurDrone = base.transform.GetChild(droneIndex).GetComponent<DroneAttack>();
+		if (GameController.Instance.IsStarting)
+		{
+			CurDrone.StartAttack();
+		}
+		CurDrone.gameObject.SetActive(value: true);
+	}
+
+	private void HideAllPlayers()
+	{
+		foreach (Transform item in base.transform)
+		{
+			item.gameObject.SetActive(value: false);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Enemy7 : Enemy
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemyConfig : MonoBehaviour
+{
+    public GameObject DieEffect;
+    public GameObject BaseBulletPrefab;
+}

@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ItemCheckRegion : MonoBehaviour
+{
+	private Transform _transform;
+
+	[SerializeField]
+	private float _radius = 2f;
+
+	private void Awake()
+	{
+		_transform = transform;
+	}
+
+	private void Update()
+	{
+		List<Transform> spawned = ItemPool.Pool._spawned;
+		for (int i = 0; i < spawned.Count; i++)
+		{
+			if (Vector2.Distance(_transform.position, spawned[i].position) <= _radius)
+			{
+				HitItem(spawned[i]);
+				ItemPool.Pool.Despawn(spawned[i]);
+			}
+		}
+	}
+
+	private void HitItem(Transform item)
+	{
+		if (item.CompareTag("I"))
+		{
+			SoundController.PlaySoundEffect(SoundController.Instance.EatItem);
+			ItemBase component = item.GetComponent<ItemBase>();
+			int id = component.GetId();
+			if (id == 1)
+			{
+				if (PlayerController.Instance.PlayerBulletLevel < 10)
+				{
+					PlayerController.Instance.PlayerBulletLevel++;
+				}
+				PlayerController.Instance.ShowLevelUpEffect();
+			}
+			else if (id == 0)
+			{
+				PlayerController.Instance.SetSuper();
+				PlayerController.Instance.ShowPowerEffect();
+			}
+			else
+			{
+				id -= 2;
+				PlayerController.CurPlayerIndex = id;
+				PlayerController.Instance.ChangePlayer(id);
+				PlayerController.Instance.CurPlayer.StartAttack();
+				PlayerController.Instance.ShowChangeShipEffect();
+			}
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class RevicePopup : MonoBehaviour
+{
+    public RevicePopup()
+    {
+    }
+
+    void Start()
+    {
+        
+    }
+    
+
+    void Update()
+    {
+        
+    }
+}

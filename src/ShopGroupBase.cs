@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ShopGroupBase : MonoBehaviour
+{
+    [SerializeField] protected GameObject ItemPrefab;
+
+    public virtual void ItemClicked(GameObject o)
+    {
+    }
+}

@@ -1,0 +1,47 @@
+namespace Sydelio
+{
+  using Sydelio.Common;
+  using UnityEngine;
+
+  public class Singleton<T> : MonoBehaviourBase where T : Component
+  {
+    protected static T _instance;
+
+    public static T Instance
+    {
+      get
+      {
+        if (_instance == null)
+        {
+          _instance = FindObjectOfType<T>();
+          if (_instance == null)
+          {
+            GameObject obj = new GameObject();
+            _instance = obj.AddComponent<T>();
+          }
+        }
+        return _instance;
+      }
+    }
+
+    // Use this for initialization
+    protected virtual void Awake()
+    {
+      if (_instance == null)
+      {
+        _instance = this as T;
+        DontDestroyOnLoad(transform.gameObject);
+        OnAwake();
+      }
+      else if (this != _instance)
+      {
+        Destroy(gameObject);
+      }
+    }
+
+    protected virtual void OnAwake()
+    {
+
+    }
+  }
+}
