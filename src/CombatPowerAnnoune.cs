@@ -17,7 +17,7 @@ public class CombatPowerAnnoune : MonoBehaviour
         public void StartGame()
         {
                 GameData.Instance.PlayerInfo.UseFuel(LevelManager.Instance.Levels[LevelManager.CurrentLevelSelect].FuelCost);
-                if (LevelManager.PlayMode == ModePlay.Normal || LevelManager.PlayMode == ModePlay.Endless)
+                if (LevelManager.PlayMode == ModePlay.Story || LevelManager.PlayMode == ModePlay.Endless)
                 {
                         UIManager.Instance.SelectLevelPage.HidePage();
                 }

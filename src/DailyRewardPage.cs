@@ -126,7 +126,7 @@ public class DailyRewardPage : PageBase
                         EffectCurrency.Instance.IconFlow(_currentDayFrame ? _currentDayFrame.position : Vector3.zero, rewarItem.Quantity, rewarItem.Type);
                 }
 
-                GameData.Instance.PlayerInfo.GetReward(rewarItem.Type, rewarItem.Quantity);
+                GameData.Instance.PlayerInfo.GetReward(rewarItem.Type, rewarItem.Quantity, 1);
                 QuestController.Instance.Progress(TypeQuest.GetDailyReward);
                 infors.SetClaimed();
                 infors.SaveData();

@@ -8,7 +8,7 @@ using Sydelio.Common;
 using Random = UnityEngine.Random;
 using UnityEngine.SceneManagement;
 
-public enum ModePlay { Story = 0, Endless = 1 }
+public enum ModePlay { Story = 0, Endless = 1, Boss = 2 }
 public class LevelManager : MonoBehaviour
 {
     public static ModePlay PlayMode;

@@ -18,7 +18,7 @@ public class MoveTest : MonoBehaviour {
 	void Start () {
        // Loops back and forth forever after a 2 second delay; kept in t so SetNew can swap its
        // path.
-       t = transform.DOPathBody(path, 1, PathType.Linear, PathMode.Full3D , 10 , null).SetDelay(2).SetLoops(-1, LoopType.Yoyo);
+       t = transform.DOPath(path, 1, PathType.Linear, PathMode.Full3D , 10 , null).SetDelay(2).SetLoops(-1, LoopType.Yoyo);
        transform.DOPath(path, 5, PathType.Linear, PathMode.Sidescroller2D, 10, null);
 	}
 	

@@ -151,7 +151,7 @@ public class PlayerController : MonoBehaviour
         EffectPool.Pool.Spawn(_dieEffect).position = transform.position;
         DOVirtual.DelayedCall(2, () =>
         {
-            if (LevelManager.PlayMode == ModePlay.Normal || LevelManager.PlayMode == ModePlay.Boss)
+            if (LevelManager.PlayMode == ModePlay.Story || LevelManager.PlayMode == ModePlay.Boss)
             {
                 UIManager.Instance.PopupPage.CheckShowOver();
             }

@@ -397,7 +397,7 @@ public class PlayerInfo
 
     public void FinishLevel()
     {
-        if(LevelManager.PlayMode == ModePlay.OneLevel)
+        if(LevelManager.PlayMode == ModePlay.Story)
         {
             while (HighestScore.Count <= LevelManager.CurrentLevelSelect)
             {

@@ -23,16 +23,16 @@ public class PopupWinGame : MonoBehaviour
     {
         wasSeenVideo = false;
         GameData.Instance.PlayerInfo.FinishLevel();
-        string level = LevelManager.PlayMode == ModePlay.Level
+        string level = LevelManager.PlayMode == ModePlay.Story
             ? (LevelManager.CurrentLevelSelect + 1).ToString()
             : (LevelManager.PlayMode == ModePlay.Endless ? LevelManager.Instance.CurrentEndless.ToString() : string.Empty);
         string inGameScore = GameController.InGameScore.ToString();
-        string highestScore = LevelManager.PlayMode == ModePlay.Level
+        string highestScore = LevelManager.PlayMode == ModePlay.Story
             ? GameData.Instance.PlayerInfo.HighestScore[LevelManager.CurrentLevelSelect].ToString()
             : (LevelManager.PlayMode == ModePlay.Endless
                 ? GameData.Instance.PlayerInfo.EndlessHighestScore.ToString()
                 : string.Empty);
-        this.Mode.text = (LevelManager.PlayMode == ModePlay.Level ? "LEVEL" :
+        this.Mode.text = (LevelManager.PlayMode == ModePlay.Story ? "LEVEL" :
             (LevelManager.PlayMode == ModePlay.Endless ? "ENDLESS: " : "BOSS")) +
                          " " + level;
         if (this.HighestWaveShow)
@@ -103,7 +103,7 @@ public class PopupWinGame : MonoBehaviour
         {
             GameData.Instance.DontLoadAds();
             Ads.ShowVideo(
-                LevelManager.PlayMode == ModePlay.Level
+                LevelManager.PlayMode == ModePlay.Story
                     ? "Watch_Coin_Double"
                     : LevelManager.PlayMode == ModePlay.Endless ? "Watch_Coin_Double_Endless" : "Boss",
                 () =>

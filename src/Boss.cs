@@ -1,0 +1,105 @@
+using System.Collections;
+using Spine.Unity;
+using UnityEngine;
+
+// A boss enemy (base of Boss5): runs its attack loop once it has flown in, keeps the boss hp bar on its hp,
+// takes its hp from the boss wave (the sum of the wave's hp parts) and drops each part's items as the part
+// is broken; its death counts and scores like an enemy's and hides the bar.
+public class Boss : EnemyBase
+{
+    public SkeletonAnimation Anim;
+    public string Attack1Anim = "attack1";
+    public string Attack3Anim = "attack3";
+
+    [HideInInspector] public WaveData BossWave;
+
+    private WaveData _hpWave;
+    private int _hpPart;
+
+    public override void Awake()
+    {
+        base.Awake();
+        ViewObj = transform.Find("ViewObj");
+        RenderTran = ViewObj;
+    }
+
+    public override void OnEnable()
+    {
+        base.OnEnable();
+        BossWave = null;
+        _hpWave = null;
+        _hpPart = 0;
+    }
+
+    public void StartAttack()
+    {
+        StopAllCoroutines();
+        StartCoroutine(AttackLoop());
+    }
+
+    public virtual void Update()
+    {
+        if (BossWave != _hpWave)
+        {
+            _hpWave = BossWave;
+            SetHpFromWave();
+        }
+        UIManager.Instance.GamePage.BossHpBar.UpdateHp(CurHp / Hp);
+    }
+
+    public virtual IEnumerator AttackLoop()
+    {
+        yield break;
+    }
+
+    public override void HitDam(float dam, bool isIgnoreNoDamage = false)
+    {
+        base.HitDam(dam, isIgnoreNoDamage);
+        DropPartItems();
+    }
+
+    public override void Dead()
+    {
+        base.Dead();
+        GameController.Instance.AddInGameScore(GameData.Instance.EnemiesData.Datas[Index].Score);
+        UIManager.Instance.GamePage.BossHpBar.Hide();
+    }
+
+    private void SetHpFromWave()
+    {
+        _hpPart = 0;
+        if (_hpWave == null || _hpWave.Boss.Hps.Count == 0) return;
+
+        float hp = 0;
+        foreach (BossHpInfor part in _hpWave.Boss.Hps)
+        {
+            hp += part.Hp;
+        }
+        CurHp = Hp = hp;
+    }
+
+    // A part is broken when the hp left falls to the sum of the parts after it.
+    private void DropPartItems()
+    {
+        if (_hpWave == null) return;
+
+        var parts = _hpWave.Boss.Hps;
+        while (_hpPart < parts.Count)
+        {
+            float hpAfter = 0;
+            for (int i = _hpPart + 1; i < parts.Count; i++)
+            {
+                hpAfter += parts[i].Hp;
+            }
+            if (CurHp > hpAfter) break;
+
+            for (int i = 0; i < parts[_hpPart].NumItem; i++)
+            {
+                var item = ItemPool.Pool.Spawn(LevelManager.Instance.ItemPrefab).GetComponent<ItemBase>();
+                item.transform.position = ViewObj.position + new Vector3(Random.Range(-1f, 1f), 0f);
+                item.SetItem(1);
+            }
+            _hpPart++;
+        }
+    }
+}

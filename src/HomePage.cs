@@ -1,0 +1,12 @@
+using UnityEngine;
+
+// The home screen; NotifiDaily marks that today's daily reward is waiting.
+public class HomePage : PageBase
+{
+    public GameObject NotifiDaily;
+
+    private void Start()
+    {
+        NotifiDaily.SetActive(GameData.Instance.DailyRewardInfor.CheckCurDay());
+    }
+}

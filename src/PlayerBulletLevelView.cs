@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// Shows the ship's bullet level on the game page.
+public class PlayerBulletLevelView : MonoBehaviour
+{
+    public Text TxtLevel;
+
+    public void SetLevel(int level)
+    {
+        TxtLevel.text = "Lv " + level;
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+// The boss map: a choice sets the boss (its level index) for boss mode and opens the start page.
+public class SelectLevelBossPage : PageBase
+{
+    /// <summary>
+    /// A tap on boss index; bosses past the player's current level are locked.
+    /// </summary>
+    public void SelectBoss(int index)
+    {
+        if (index > GameData.Instance.PlayerInfo.CurrentLevel)
+        {
+            Debug.Log("Boss " + (index + 1) + " is locked");
+            return;
+        }
+        LevelManager.CurrentLevelSelect = index;
+        LevelManager.PlayMode = ModePlay.Boss;
+        UIManager.Instance.StartPage.ShowPage();
+    }
+}

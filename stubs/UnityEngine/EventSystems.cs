@@ -1,0 +1,35 @@
+// Stand-in for Unity's UnityEngine.EventSystems as the game uses it: the current EventSystem answers
+// whether the pointer is over UI (Host.PointerOverUI); pointer handler interfaces. Not Unity's code.
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+
+    public class EventSystem : UIBehaviour
+    {
+        /// <summary>Always available (a scene needs none).</summary>
+        public static EventSystem current { get; set; } = new EventSystem();
+
+        public bool IsPointerOverGameObject() => Host.PointerOverUI;
+        public bool IsPointerOverGameObject(int pointerId) => Host.PointerOverUI;
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
+}
