@@ -3,8 +3,8 @@ using Spine.Unity;
 using UnityEngine;
 
 // A boss enemy (base of Boss5): runs its attack loop once it has flown in, keeps the boss hp bar on its hp,
-// takes its hp from the boss wave (the sum of the wave's hp parts) and drops each part's items as the part
-// is broken; its death counts and scores like an enemy's and hides the bar.
+// takes its hp from the boss wave when it has one (the sum of the wave's hp parts, else its own Hp) and drops
+// each part's items as the part is broken; its death counts and scores like an enemy's and hides the bar.
 public class Boss : EnemyBase
 {
     public SkeletonAnimation Anim;
@@ -15,16 +15,19 @@ public class Boss : EnemyBase
 
     private WaveData _hpWave;
     private int _hpPart;
+    private float _baseHp;
 
     public override void Awake()
     {
         base.Awake();
+        _baseHp = Hp;
         ViewObj = transform.Find("ViewObj");
         RenderTran = ViewObj;
     }
 
     public override void OnEnable()
     {
+        Hp = _baseHp;
         base.OnEnable();
         BossWave = null;
         _hpWave = null;

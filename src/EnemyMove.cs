@@ -11,15 +11,19 @@ public class EnemyMove : MonoBehaviour
     public float AttackMoveSpeed = 5f;
 
     private bool _moveDone;
+    private Action _onMoveDone;
 
     private void OnEnable()
     {
         _moveDone = false;
+        _onMoveDone = null;
         IsAttacking = false;
     }
 
     private void OnDisable()
     {
+        // An enemy killed on its way still counts as a finished move, or its wave would wait for it forever.
+        MoveDone(_onMoveDone);
         Transform viewObj = GetComponent<EnemyBase>().ViewObj;
         if (viewObj != null)
         {
@@ -34,7 +38,7 @@ public class EnemyMove : MonoBehaviour
     /// </summary>
     public void MoveAppear(List<Vector3> path, float speed, Cell cell, float delay, Action onDone)
     {
-        MovePath(path, speed, delay).OnComplete(() => MoveDone(onDone));
+        MovePath(path, speed, delay, onDone).OnComplete(() => MoveDone(onDone));
     }
 
     /// <summary>
@@ -42,7 +46,7 @@ public class EnemyMove : MonoBehaviour
     /// </summary>
     public void MoveLoop(List<Vector3> path, float speed, Cell cell, float delay, Action onDone)
     {
-        MovePath(path, speed, delay).OnComplete(() =>
+        MovePath(path, speed, delay, onDone).OnComplete(() =>
         {
             if (!gameObject.activeInHierarchy) return;
             MoveDone(onDone);
@@ -55,7 +59,7 @@ public class EnemyMove : MonoBehaviour
     /// </summary>
     public void MoveAndDestroyOnFinish(List<Vector3> path, float speed, Cell cell, float delay, Action onDone)
     {
-        MovePath(path, speed, delay).OnComplete(() =>
+        MovePath(path, speed, delay, onDone).OnComplete(() =>
         {
             if (!gameObject.activeInHierarchy) return;
             MoveDone(onDone);
@@ -82,14 +86,14 @@ public class EnemyMove : MonoBehaviour
         });
     }
 
-    private Tween MovePath(List<Vector3> path, float speed, float delay)
+    private Tween MovePath(List<Vector3> path, float speed, float delay, Action onDone)
     {
+        _onMoveDone = onDone;
         transform.position = path[0];
         return transform.DOPath(path.ToArray(), speed, PathType.Linear, PathMode.Full3D, 10, null).SetSpeedBased().SetEase(Ease.Linear).SetDelay(delay);
     }
 
-    // LevelManager counts one finished move per enemy; a wave that gives an enemy two moves
-    // (MoveAndDestroyOnFinish and MoveLoop) still counts it once.
+    // LevelManager counts one finished move per enemy, so a looping enemy tells only its first round.
     private void MoveDone(Action onDone)
     {
         if (_moveDone) return;

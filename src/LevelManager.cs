@@ -143,6 +143,8 @@ public class LevelManager : MonoBehaviour
         }
         else if (PlayMode == ModePlay.Endless)
             StartCoroutine(LoadEndless());
+        else if (PlayMode == ModePlay.Boss)
+            StartCoroutine(LoadBattleMode());
     }
 
     public void StopGame()
@@ -566,7 +568,7 @@ public class LevelManager : MonoBehaviour
                        countEnemiesOfWaveMoveFinished++;
                    });
                 }
-
+                else
                 spawned.GetComponent<EnemyMove>().MoveLoop(cellPaths, path.MoveSpeed, cell, path.Distance * count, () =>
                 {
                     countEnemiesOfWaveMoveFinished++;

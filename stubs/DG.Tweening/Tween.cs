@@ -28,7 +28,7 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal bool relative, speedBased, ignoreTimeScale;
         internal TweenCallback onComplete;
-        internal bool killed, playing = true, startedUp, nested;
+        internal bool killed, playing = true, startedUp;
         internal double elapsed;         // seconds since creation (delay included)
         int createdFrame;
         bool ticking;
@@ -326,7 +326,6 @@ namespace DG.Tweening
         internal void Add(Tween t)
         {
             DOTween.Remove(t);
-            t.nested = true;
             children.Add(t);
         }
 

@@ -85,6 +85,7 @@ namespace UnityEngine
                 return m_Transform;
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerialized(c);
             Attach(c);
             if (c is MonoBehaviour mb && !Host.Loading && !isPrefab && activeInHierarchy) Host.Wake(mb);
             return c;

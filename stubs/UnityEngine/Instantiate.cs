@@ -121,6 +121,25 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// What Unity's serializer does for a new script: serialized fields left null become an empty string,
+        /// an empty list or array, or a new instance of their [Serializable] class (nested up to 7 deep).
+        /// </summary>
+        internal static void FillSerialized(object target, int depth = 0)
+        {
+            if (depth > 7 || IsEngineType(target.GetType())) return;
+            foreach (FieldInfo f in FieldsOf(target.GetType()))
+            {
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                Type t = f.FieldType;
+                object value = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0)
+                    : t.IsValueType ? null : Activator.CreateInstance(t, true);
+                if (value == null) continue;
+                f.SetValue(target, value);
+                if (!t.IsArray && t != typeof(string) && !(value is System.Collections.IList)) FillSerialized(value, depth + 1);
+            }
+        }
+
         static bool IsSerializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;

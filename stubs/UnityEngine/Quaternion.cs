@@ -72,7 +72,7 @@ namespace UnityEngine
             double d = radians * 180.0 / Math.PI % 360.0;
             if (d < 0) d += 360.0;
             if (d >= 360.0) d -= 360.0;
-            return (float)d;
+            return (float)(d + 0.0); // no -0
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
