@@ -114,15 +114,22 @@ public class Commands
         return inactive;
     }
 
+    // A path of object names from a root; "Name#2" is the second child of that name (copies share a name).
     public static GameObject FindPath(string path)
     {
-        var names = path.Split('/');
-        var root = Host.SceneObjects.FirstOrDefault(g => g.transform.parent == null && g.name == names[0]);
-        if (root == null) throw new ArgumentException("no object at " + path);
-        if (names.Length == 1) return root.gameObject;
-        var child = root.transform.Find(string.Join("/", names.Skip(1)));
-        if (child == null) throw new ArgumentException("no object at " + path);
-        return child.gameObject;
+        Transform current = null;
+        foreach (var segment in path.Split('/'))
+        {
+            int hash = segment.LastIndexOf('#');
+            string name = hash > 0 ? segment.Substring(0, hash) : segment;
+            int nth = hash > 0 ? int.Parse(segment.Substring(hash + 1)) : 1;
+            var candidates = current == null
+                ? Host.SceneObjects.Where(g => g.transform.parent == null).Select(g => g.transform)
+                : Enumerable.Range(0, current.childCount).Select(current.GetChild);
+            current = candidates.Where(t => t.name == name).Skip(nth - 1).FirstOrDefault();
+            if (current == null) throw new ArgumentException("no object at " + path);
+        }
+        return current.gameObject;
     }
 
     private void Call(string target, string[] args)

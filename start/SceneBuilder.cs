@@ -24,6 +24,8 @@ using UnityEngine;
 //             Sound (SoundController), Quests (QuestController)
 //   gameplay: Levels (LevelManager), Game (GameController), Player (PlayerController), Drones (DroneController),
 //             Paths (PathManager)  -- these exist only after BuildUI.
+//   ui:       UI (UIManager), Combat (CombatPowerAnnoune), Tests (TestMenu); BuildUI needs no WireUI step (the
+//             pause popup's replay button reads Game when clicked).
 // Layers (the project's physics settings, in SetLayerCollisions): 8 Player, 9 PlayerBullet, 10 Enemy (enemy
 // bodies, boss, rocks, gift boxes), 11 EnemyBullet, 12 Item (items, coins), 13 DroneBullet. Only these pairs
 // meet: Player-Enemy, Player-EnemyBullet, PlayerBullet-Enemy, DroneBullet-Enemy. UI objects stay on layer 0,
