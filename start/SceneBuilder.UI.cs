@@ -564,16 +564,19 @@ public static partial class SceneBuilder
         UiButton(rankDescription, "ButtonClose", null, () => rankDescription.SetActive(false));
     }
 
-    // A ControllerBonus with its five BonusRankColor lines ("Bonus" text and "Image" each).
+    // A ControllerBonus with its five BonusRankColor lines ("Bonus" text and "Image" each); the last three
+    // keep their fixed text (the code only dims or lights them).
     static ControllerBonus UiBonuses(GameObject parent, string name)
     {
         var go = UiObj(name, parent);
         var bonus = go.Add<ControllerBonus>();
+        var labels = new Dictionary<string, string> { { "_spin", "Increase spine reward and change" },
+            { "_coinReward", "Double coin from quest" }, { "_coinIncome", "Increase 1,5 time coin income" } };
         foreach (var line in new[] { "_purchase", "_discount", "_spin", "_coinReward", "_coinIncome" })
         {
             var lineGo = UiObj(line.TrimStart('_'), go);
             var color = lineGo.Add<BonusRankColor>()
-                .Set("_content", UiText(lineGo, "Bonus"))
+                .Set("_content", UiText(lineGo, "Bonus", labels.GetValueOrDefault(line, "")))
                 .Set("_imgBonus", UiImage(lineGo, "Image", "bonus"));
             bonus.Set(line, color);
         }
