@@ -124,7 +124,7 @@ public class ShopCoinItem : MonoBehaviour
         var rank = GameData.Instance.GetRankInfo().PerchaseBonus;
 
         Icon.sprite = _infor.Icon;
-        TextContent.text = _infor.Content + (rank > float.Epsilon? (" + " + Mathf.CeilToInt(rank * _infor.Value)): string.Empty);
+        TextContent.text = _infor.Content + (rank > float.Epsilon? (" + " + Mathf.CeilToInt((float)((decimal)rank * _infor.Value))): string.Empty);
 
         TextContent.color = isVideo ? Color.white : _type == TypeReward.Coin ? DataConfig.Instance.GoldColor :
             _type == TypeReward.Gem ? DataConfig.Instance.GemColor : DataConfig.Instance.FuelColor;
@@ -216,23 +216,23 @@ public class ShopCoinItem : MonoBehaviour
 
     private void ExchangeSuccess()
     {
-        var bonus = GameData.Instance.GetRankInfo().PerchaseBonus + 1;
+        var bonus = (decimal)GameData.Instance.GetRankInfo().PerchaseBonus + 1;
         switch (_type)
         {
             case TypeReward.Coin:
-                GameData.Instance.PlayerInfo.AddGold(Mathf.CeilToInt(_infor.Value * bonus));
+                GameData.Instance.PlayerInfo.AddGold(Mathf.CeilToInt((float)(_infor.Value * bonus)));
                 QuestController.Instance.Progress(TypeQuest.BuyGold);
                 break;
             case TypeReward.Fuel:
-                GameData.Instance.PlayerInfo.AddFuel(Mathf.CeilToInt(_infor.Value * bonus));
+                GameData.Instance.PlayerInfo.AddFuel(Mathf.CeilToInt((float)(_infor.Value * bonus)));
                 break;
             case TypeReward.Gem:
-                GameData.Instance.PlayerInfo.AddGem(Mathf.CeilToInt(_infor.Value * bonus));
+                GameData.Instance.PlayerInfo.AddGem(Mathf.CeilToInt((float)(_infor.Value * bonus)));
                 QuestController.Instance.Progress(TypeQuest.BuyGem);
                 break;
         }
 
-        EffectCurrency.Instance.IconFlow(transform.position, Mathf.CeilToInt(_infor.Value * bonus), _type == TypeReward.Coin ? TypeReward.Coin : (_type == TypeReward.Gem ? TypeReward.Gem : TypeReward.Fuel));
+        EffectCurrency.Instance.IconFlow(transform.position, Mathf.CeilToInt((float)(_infor.Value * bonus)), _type == TypeReward.Coin ? TypeReward.Coin : (_type == TypeReward.Gem ? TypeReward.Gem : TypeReward.Fuel));
     }
 
     public void ChangeStatus(bool isDone, int currentCoin)

@@ -84,7 +84,7 @@ public class SpecialPackCoinShop : MonoBehaviour
         _buy.onClick.RemoveAllListeners();
         _buy.onClick.AddListener(() =>
         {
-            var bonus = GameData.Instance.GetRankInfo().PerchaseBonus + 1;
+            var bonus = (decimal)GameData.Instance.GetRankInfo().PerchaseBonus + 1;
             if (_package.BuyType == ShopCoinBuyType.Dolar)
             {
                 GameData.Instance.DontLoadAds();
@@ -92,18 +92,18 @@ public class SpecialPackCoinShop : MonoBehaviour
                 {
                     if (_package.TypeShop == CoinShopType.Coin)
                     {
-                        GameData.Instance.PlayerInfo.AddGold(Mathf.CeilToInt(_package.Value * bonus));
+                        GameData.Instance.PlayerInfo.AddGold(Mathf.CeilToInt((float)(_package.Value * bonus)));
                     }
                     else if (_package.TypeShop == CoinShopType.Fuel)
                     {
-                        GameData.Instance.PlayerInfo.AddFuel(Mathf.CeilToInt(_package.Value * bonus));
+                        GameData.Instance.PlayerInfo.AddFuel(Mathf.CeilToInt((float)(_package.Value * bonus)));
                     }
                     else if (_package.TypeShop == CoinShopType.Gem)
                     {
-                         GameData.Instance.PlayerInfo.AddGem(Mathf.CeilToInt(_package.Value * bonus));
+                         GameData.Instance.PlayerInfo.AddGem(Mathf.CeilToInt((float)(_package.Value * bonus)));
                     }
 
-                    EffectCurrency.Instance.IconFlow(transform.position, Mathf.CeilToInt(_package.Value * bonus),
+                    EffectCurrency.Instance.IconFlow(transform.position, Mathf.CeilToInt((float)(_package.Value * bonus)),
                         _package.TypeShop == CoinShopType.Coin
                             ? TypeReward.Coin
                             : (_package.TypeShop == CoinShopType.Gem ? TypeReward.Gem : TypeReward.Fuel));
@@ -116,18 +116,18 @@ public class SpecialPackCoinShop : MonoBehaviour
                 {
                     if (_package.TypeShop == CoinShopType.Coin)
                     {
-                        GameData.Instance.PlayerInfo.AddGold(Mathf.CeilToInt(_package.Value * bonus));
+                        GameData.Instance.PlayerInfo.AddGold(Mathf.CeilToInt((float)(_package.Value * bonus)));
                     }
                     else if (_package.TypeShop == CoinShopType.Fuel)
                     {
-                         GameData.Instance.PlayerInfo.AddFuel(Mathf.CeilToInt(_package.Value * bonus));
+                         GameData.Instance.PlayerInfo.AddFuel(Mathf.CeilToInt((float)(_package.Value * bonus)));
                     }
                     else if (_package.TypeShop == CoinShopType.Gem)
                     {
-                         GameData.Instance.PlayerInfo.AddGem(Mathf.CeilToInt(_package.Value * bonus));
+                         GameData.Instance.PlayerInfo.AddGem(Mathf.CeilToInt((float)(_package.Value * bonus)));
                     }
 
-                    EffectCurrency.Instance.IconFlow(transform.position, Mathf.CeilToInt(_package.Value * bonus),
+                    EffectCurrency.Instance.IconFlow(transform.position, Mathf.CeilToInt((float)(_package.Value * bonus)),
                         _package.TypeShop == CoinShopType.Coin
                             ? TypeReward.Coin
                             : (_package.TypeShop == CoinShopType.Gem ? TypeReward.Gem : TypeReward.Fuel));
