@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// J3 (a story level from the level choice to the win popup) and J4 (losing), and the rules they rest on.
+public class StoryLevelTests
+{
+    // Chooses the level on the map and starts it with the start page's buttons, as a player taps them.
+    static void StartLevel(TestGame game, int level)
+    {
+        game.Wait(2);
+        if (level > 1) game.Run("call TestMenu.ButtonUnlockAllMap");
+        game.Run("click UIManager/HomePage/ButtonPlay", "wait 1",
+            "click UIManager/SelectLevelPage/Scroll/Content/Level" + level, "wait 1",
+            "click UIManager/StartPage/ButtonPlay", "wait 1",
+            "click UIManager/StartPage/CombatPowerAnnoune/ButtonStart", "wait 6");
+    }
+
+    static bool Shown(string path) => Commands.FindPath(path).activeInHierarchy;
+
+    static void WaitFor(TestGame game, Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.1f) game.Wait(0.1f);
+        Assert.True(done(), "not reached in " + seconds + " s of game time");
+    }
+
+    // Offset move mode: the ship follows the pointer's moves, so the pointer moves by what the ship must.
+    static Vector3 _pointer;
+    static void Touch(TestGame game, float x, float y) { _pointer = new Vector3(x, y); game.Run($"touch {x} {y}"); }
+    static void DragShipTo(TestGame game, Vector3 to)
+    {
+        _pointer += to - PlayerController.Instance.transform.position;
+        game.Run($"drag {_pointer.x} {_pointer.y}", "wait 0.2");
+    }
+
+    [Fact]
+    public void Level1IsWonThroughTheUiByAShipThatStandsStill()
+    {
+        using var game = new TestGame();
+        game.Wait(2);
+        var info = GameData.Instance.PlayerInfo;
+        int fuel = info.Fuel, gold = info.Gold;
+        StartLevel(game, 1);
+        var level = LevelManager.Instance.Levels[0];
+        Assert.Equal(fuel - level.FuelCost, info.Fuel);
+
+        game.Run("touch 0 -4", "release");
+        WaitFor(game, () => Shown("UIManager/GamePage/BossHpBar"), 60);
+        var bar = Commands.FindPath("UIManager/GamePage/BossHpBar").GetComponent<BossHpBar>();
+        var boss = LevelManager.Instance.InGameEnemies.Single().GetComponent<Boss>();
+        WaitFor(game, () => boss.BossWave != null, 10);
+        game.Wait(Commands.FrameTime);
+        WaitFor(game, () => boss.CurHp < boss.Hp, 10);
+        float hit = boss.CurHp / boss.Hp;
+        game.Wait(Commands.FrameTime);
+        // The bar shows the hp of this frame's Update: at most what was left after the hit, at least what is left now.
+        Assert.InRange(bar.Progress.fillAmount, boss.CurHp / boss.Hp - 1e-4f, hit + 1e-4f);
+        WaitFor(game, () => Shown("UIManager/PopupPage/PopupWinGame"), 30);
+
+        // Every enemy of the enemy waves and the boss were shot down; rocks and gift boxes score nothing.
+        var data = GameData.Instance.EnemiesData.Datas;
+        int score = level.Waves.Where(w => w.WaveType == WaveType.Enemy)
+            .Sum(w => w.Paths.SelectMany(p => p.Cells).Sum(c => data[w.Enemies[c.Row].Rows[c.Coll].EnemyId].Score))
+            + data[boss.Index].Score;
+        Assert.Equal(score, GameController.InGameScore);
+        Assert.True(PlayerController.Instance.PlayerBulletLevel > 1, "no bullet level item was taken");
+        Assert.True(PlayerController.Instance.transform.position.y > 5, "the ship did not fly off");
+        Assert.False(Shown("UIManager/GamePage/BossHpBar"));
+
+        var popup = UIManager.Instance.PopupPage.WinGame;
+        Assert.Equal("LEVEL 1", popup.Mode.text);
+        Assert.Equal(score.ToString(), popup.NumberScore.text);
+        Assert.Equal(score.ToString(), popup.HighestScore.text);
+        Assert.Equal(GameController.InGameCoin.ToString(), popup.Coin.text);
+        Assert.True(GameController.InGameCoin >= level.CoinReward);
+        Assert.Equal(gold + GameController.InGameCoin, info.Gold);
+        Assert.Equal(1, info.CurrentLevel);
+        Assert.Equal(fuel - level.FuelCost, info.Fuel);
+    }
+
+    // Level 1's first wave parks its enemies in a column at x 0; the ship waits aside, then flies into the lowest.
+    static void FlyIntoAnEnemy(TestGame game)
+    {
+        WaitFor(game, () => LevelManager.Instance.InGameEnemies.Count > 0, 15);
+        game.Wait(5);
+        var enemy = LevelManager.Instance.InGameEnemies.OrderBy(e => e.position.y).First();
+        DragShipTo(game, enemy.position);
+        Assert.False(PlayerController.Instance.gameObject.activeSelf, "the ship touched an enemy and lives");
+        Assert.True(enemy.gameObject.activeSelf);
+        game.Run("release", "wait 2.1");
+    }
+
+    [Fact]
+    public void AShipThatTouchesAnEnemyDiesThenRevivesOnAnExtraLifeElseTheGameEnds()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        var info = GameData.Instance.PlayerInfo;
+        info.AddExtraLife(1);
+        Touch(game, 0, -4);
+        DragShipTo(game, new Vector3(-3, -4));
+        FlyIntoAnEnemy(game);
+
+        Assert.True(Shown("UIManager/PopupPage/RevicePopup"));
+        Assert.Equal(0f, Time.timeScale);
+        game.Run("click UIManager/PopupPage/RevicePopup/ButtonRevive", "wait 0.1");
+        Assert.Equal(0, info.ExtraLife);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shown("UIManager/PopupPage"));
+        Assert.True(PlayerController.Instance.gameObject.activeSelf);
+
+        Touch(game, 0, -8);
+        DragShipTo(game, new Vector3(-3, -4));
+        game.Wait(3);
+        Assert.True(PlayerController.Instance.gameObject.activeSelf);
+        FlyIntoAnEnemy(game);
+
+        Assert.False(Shown("UIManager/PopupPage"));
+        Assert.False(Shown("UIManager/GamePage"));
+        Assert.True(Shown("UIManager/SelectLevelPage"));
+        Assert.Equal(0, info.CurrentLevel);
+        Assert.Equal(1f, Time.timeScale);
+    }
+}
