@@ -111,6 +111,7 @@ public class StoryLevelTests
         Assert.False(Shown("UIManager/PopupPage"));
         Assert.True(PlayerController.Instance.gameObject.activeSelf);
 
+        // The revived ship flies in again, undead for a moment; a touch takes it over and aside.
         Touch(game, 0, -8);
         DragShipTo(game, new Vector3(-3, -4));
         game.Wait(3);
@@ -122,5 +123,140 @@ public class StoryLevelTests
         Assert.True(Shown("UIManager/SelectLevelPage"));
         Assert.Equal(0, info.CurrentLevel);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    // The enemies' hp is their data hp times the level's power over the player's: x2 when the level is the
+    // stronger, x1.5 otherwise (GameController.TypeGame is CombatPower when nothing is fetched).
+    [Theory]
+    [InlineData(2, false)]
+    [InlineData(3, true)]
+    public void EnemyHpScalesWithTheLevelsCombatPowerOverThePlayers(int levelNumber, bool levelStronger)
+    {
+        using var game = new TestGame();
+        StartLevel(game, levelNumber);
+        game.Run("touch 0 -4", "release");
+        WaitFor(game, () => LevelManager.Instance.InGameEnemies.Count > 0, 5);
+        float levelCp = LevelManager.Instance.CurLevelData.CombatPower, playerCp = GameData.Instance.GetPlayerCp();
+        Assert.Equal(levelStronger, levelCp > playerCp);
+        float scale = levelCp / playerCp * (levelStronger ? 2f : 1.5f);
+        foreach (var enemy in LevelManager.Instance.InGameEnemies.Select(e => e.GetComponent<Enemy>()))
+            Assert.Equal(GameData.Instance.EnemiesData.Datas[enemy.Index].Hp * scale, enemy.Hp, 3);
+    }
+
+    // Each enemy wave drops exactly the items its data lists, from the enemies killed in it, and every kill
+    // scores the enemy's score once. The ship waits aside (its shots miss, the drops fall past it) and a bomb
+    // kills the parked wave.
+    [Fact]
+    public void EachWaveDropsItsListedItemsFromKilledEnemiesAndEveryKillScoresOnce()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        Touch(game, 0, -4);
+        DragShipTo(game, new Vector3(-3, -4));
+        var level = LevelManager.Instance.CurLevelData;
+        var dropped = new HashSet<Transform>();
+        int score = 0;
+        for (int w = 0; w < 2; w++)
+        {
+            WaitFor(game, () => LevelManager.Instance.InGameEnemies.Count > 0, 15);
+            game.Wait(5);
+            var enemies = LevelManager.Instance.InGameEnemies.Select(e => e.GetComponent<Enemy>()).ToList();
+            Assert.Equal(level.Waves[w].Paths.Sum(p => p.Cells.Count), enemies.Count);
+            score += enemies.Sum(e => GameData.Instance.EnemiesData.Datas[e.Index].Score);
+            game.Run("call PlayerController.ThrowBomb", "wait 0.1");
+
+            Assert.Empty(LevelManager.Instance.InGameEnemies);
+            Assert.All(enemies, e => Assert.False(e.IsLive));
+            Assert.Equal(score, GameController.InGameScore);
+            var items = ItemPool.Pool._spawned.Where(t => t.CompareTag("I") && dropped.Add(t)).Select(t => t.GetComponent<ItemBase>().GetId());
+            var listed = level.Waves[w].Items.List.SelectMany(i => Enumerable.Repeat((int)i.Type, i.Num));
+            Assert.Equal(listed.OrderBy(i => i), items.OrderBy(i => i));
+        }
+        Assert.Equal(1, PlayerController.Instance.PlayerBulletLevel);
+    }
+
+    // What the ship takes (ItemCheckRegion): a bullet level up to at most 10, the super item that fires the
+    // top level for a while, and another ship that takes over the firing.
+    [Fact]
+    public void TheShipTakesLevelUpsToTenTheSuperItemAndAnotherShip()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        Touch(game, 0, -4);
+        DragShipTo(game, new Vector3(-3, -4));
+        var player = PlayerController.Instance;
+        void Drop(int id)
+        {
+            var item = ItemPool.Pool.Spawn(LevelManager.Instance.ItemPrefab);
+            item.position = player.transform.position + Vector3.up;
+            item.GetComponent<ItemBase>().SetItem(id);
+            game.Wait(0.1f);
+            Assert.False(item.gameObject.activeSelf);
+        }
+
+        player.PlayerBulletLevel = 9;
+        Drop(1);
+        Drop(1);
+        Assert.Equal(10, player.PlayerBulletLevel);
+        Assert.Equal("Lv 10", UIManager.Instance.GamePage.BulletLevelView.TxtLevel.text);
+
+        player.PlayerBulletLevel = 2;
+        Drop(0);
+        game.Wait(0.5f);
+        Assert.Equal(player.CurPlayer.BulletLevelsPositionData.LevelPositionInfors.Count - 1, player.CurPlayer.BulletLevel);
+        game.Wait(5);
+        Assert.False(player.IsSuper);
+        Assert.Equal(2, player.CurPlayer.BulletLevel);
+
+        // A gift box broken by the ship's shots pays 5 coins for each coin it throws, and the coins fly to the ship.
+        int coin = GameController.InGameCoin;
+        var box = EnemyPool.Pool.Spawn(LevelManager.Instance.GiftBoxPrefab);
+        box.position = player.transform.position + new Vector3(0, 3);
+        box.GetComponent<GiftBox>().Init(0);
+        game.Wait(1);
+        Assert.False(box.gameObject.activeSelf);
+        Assert.InRange(GameController.InGameCoin - coin, 25, 50);
+        Assert.Equal(0, (GameController.InGameCoin - coin) % 5);
+        game.Wait(3);
+        Assert.DoesNotContain(ItemPool.Pool._spawned, t => t.GetComponent<Coin>() != null);
+
+        var first = player.CurPlayer;
+        Drop(3);
+        Assert.Equal(1, PlayerController.CurPlayerIndex);
+        Assert.Equal(1, player.CurPlayer.PlayerIndex);
+        Assert.False(first.gameObject.activeSelf);
+        BulletPool.Pool.DespawnAll();
+        game.Wait(0.5f);
+        Assert.Contains(BulletPool.Pool._spawned, b => b.GetComponent<PlayerBullet>().PlayerId == 1);
+        Assert.DoesNotContain(BulletPool.Pool._spawned, b => b.GetComponent<PlayerBullet>().PlayerId == 0);
+    }
+
+    // A rock or an enemy bullet that meets the ship kills it as an enemy does (PlayerController.OnTriggerStay2D,
+    // EnemyBullet); the lost game then goes back to the map.
+    [Theory]
+    [InlineData("rock")]
+    [InlineData("bullet")]
+    public void ARockOrAnEnemyBulletKillsTheShip(string what)
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        game.Run("touch 0 -4", "release");
+        var ship = PlayerController.Instance.transform;
+        if (what == "rock")
+        {
+            var rock = EnemyPool.Pool.Spawn(LevelManager.Instance.BigRock[0]);
+            rock.position = ship.position;
+            rock.GetComponent<Rock>().InitRockHp(100);
+        }
+        else
+        {
+            var attack = LevelManager.Instance.EnemyPrefabs[1].GetComponent<EnemyAttack>();
+            var prefab = (GameObject)typeof(EnemyAttack).GetField("BaseBulletPrefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(attack);
+            EnemyBulletPool.Pool.Spawn(prefab).position = ship.position;
+        }
+        game.Wait(0.1f);
+        Assert.False(ship.gameObject.activeSelf);
+        game.Wait(2.1f);
+        Assert.True(Shown("UIManager/SelectLevelPage"));
     }
 }
