@@ -231,12 +231,14 @@ public class StoryLevelTests
         Assert.DoesNotContain(BulletPool.Pool._spawned, b => b.GetComponent<PlayerBullet>().PlayerId == 0);
     }
 
-    // A rock or an enemy bullet that meets the ship kills it as an enemy does (PlayerController.OnTriggerStay2D,
-    // EnemyBullet); the lost game then goes back to the map.
+    // A rock, an enemy bullet, a laser or a diving enemy that meets the ship kills it (PlayerController.OnTriggerStay2D,
+    // EnemyBullet, LaserScript, EnemyMove.MoveAttackPlayer); the lost game then goes back to the map.
     [Theory]
     [InlineData("rock")]
     [InlineData("bullet")]
-    public void ARockOrAnEnemyBulletKillsTheShip(string what)
+    [InlineData("laser")]
+    [InlineData("dive")]
+    public void ARockAnEnemyBulletALaserOrADiveKillsTheShip(string what)
     {
         using var game = new TestGame();
         StartLevel(game, 1);
@@ -247,6 +249,25 @@ public class StoryLevelTests
             var rock = EnemyPool.Pool.Spawn(LevelManager.Instance.BigRock[0]);
             rock.position = ship.position;
             rock.GetComponent<Rock>().InitRockHp(100);
+        }
+        else if (what == "dive")
+        {
+            var enemy = EnemyPool.Pool.Spawn(LevelManager.Instance.EnemyPrefabs[0]);
+            enemy.position = ship.position + new Vector3(0, 4);
+            enemy.GetComponent<EnemyMove>().MoveAttackPlayer(DG.Tweening.Ease.OutQuad);
+            game.Wait(0.3f);
+            Assert.True(ship.gameObject.activeSelf);
+            game.Wait(0.8f);
+        }
+        else if (what == "laser")
+        {
+            // Enemy7 fires a laser straight down after a warning; a spawned enemy takes no damage (Enemy.OnEnable).
+            var enemy = EnemyPool.Pool.Spawn(LevelManager.Instance.EnemyPrefabs[6]);
+            enemy.position = ship.position + new Vector3(0, 4);
+            enemy.GetComponent<EnemyAttack>().Attack();
+            game.Wait(0.9f);
+            Assert.True(ship.gameObject.activeSelf);
+            game.Wait(0.2f);
         }
         else
         {
