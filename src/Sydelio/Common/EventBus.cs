@@ -31,9 +31,10 @@ namespace Sydelio.Common
         public static void UnRegister(string key, Action<object> eventCallback) => Service<StringEventBusObject>.Instance.UnRegister(key, eventCallback);
         /// <summary>
         /// Reaches both callback forms registered under the key. Parameterless callbacks ignore
-        /// value, and no separate parameterless Dispatch exists.
+        /// value. Dispatch(key) has its own overload, or C# would pick Dispatch&lt;string&gt; (the type bus).
         /// </summary>
         public static void Dispatch(string key, object value = null) => Service<StringEventBusObject>.Instance.Dispatch(key, value);
+        public static void Dispatch(string key) => Service<StringEventBusObject>.Instance.Dispatch(key, null);
 
         public static void Register(string key, Action eventCallback) => Service<StringEventBusObject>.Instance.Register(key, eventCallback);
         public static void UnRegister(string key, Action eventCallback) => Service<StringEventBusObject>.Instance.UnRegister(key, eventCallback);
@@ -45,6 +46,7 @@ namespace Sydelio.Common
         public static void Register(int key, Action<object> eventCallback) => Service<IntEventBusObject>.Instance.Register(key, eventCallback);
         public static void UnRegister(int key, Action<object> eventCallback) => Service<IntEventBusObject>.Instance.UnRegister(key, eventCallback);
         public static void Dispatch(int key, object value = null) => Service<IntEventBusObject>.Instance.Dispatch(key, value);
+        public static void Dispatch(int key) => Service<IntEventBusObject>.Instance.Dispatch(key, null);
 
         public static void Register(int key, Action eventCallback) => Service<IntEventBusObject>.Instance.Register(key, eventCallback);
         public static void UnRegister(int key, Action eventCallback) => Service<IntEventBusObject>.Instance.UnRegister(key, eventCallback);

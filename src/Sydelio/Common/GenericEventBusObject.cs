@@ -17,7 +17,7 @@ namespace Sydelio.Common
 
         public void Register<T>(Action<T> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
 
             // Dispatch<T> passes a T or default(T), so this cast always matches the registered
             // type.
@@ -28,7 +28,7 @@ namespace Sydelio.Common
 
         public void Register<T>(Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
 
             Action<object> action = (_object) => eventCallback();
             this.Register<T>(hashCode, action);
@@ -36,13 +36,13 @@ namespace Sydelio.Common
 
         public void UnRegister<T>(Action<T> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
             this.RemoveByHashCode<T>(hashCode);
         }
 
         public void UnRegister<T>(Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
             this.RemoveByHashCode<T>(hashCode);
         }
 

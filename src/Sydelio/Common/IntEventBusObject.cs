@@ -17,7 +17,7 @@ namespace Sydelio.Common
 
         public void Register(int key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
 
             // Both callback forms are wrapped as Action<object> so they can share one dictionary
             // per key.
@@ -27,7 +27,7 @@ namespace Sydelio.Common
 
         public void Register(int key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
 
             Action<object> action = (_object) => eventCallback();
             this.Register(key, hashCode, action);
@@ -35,13 +35,13 @@ namespace Sydelio.Common
 
         public void UnRegister(int key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
             this.RemoveByHashCode(key, hashCode);
         }
 
         public void UnRegister(int key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
             this.RemoveByHashCode(key, hashCode);
         }
 

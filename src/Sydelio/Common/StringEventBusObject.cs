@@ -18,7 +18,7 @@ namespace Sydelio.Common
 
         public void Register(String key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
 
             Action<object> action = (_object) => eventCallback(_object);
             this.Register(key, hashCode, action);
@@ -26,7 +26,7 @@ namespace Sydelio.Common
 
         public void Register(String key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
 
             Action<object> action = (_object) => eventCallback();
             this.Register(key, hashCode, action);
@@ -34,13 +34,13 @@ namespace Sydelio.Common
 
         public void UnRegister(String key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
             this.RemoveByHashCode(key, hashCode);
         }
 
         public void UnRegister(String key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode();
+            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
             this.RemoveByHashCode(key, hashCode);
         }
 
