@@ -8,7 +8,7 @@ public class ButtonMoveMode : MonoBehaviour
         {
                 GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
                 {
-                        if (_buttonType == ButtonMoveModeType.Offset)
+                        if (_buttonType == ButtonMoveModeType.Center)
                         {
                                 GameConfig.MoveMode = 0;
                         }
@@ -31,7 +31,7 @@ public class ButtonMoveMode : MonoBehaviour
 
         private void UpdateState()
         {
-                if (_buttonType == ButtonMoveModeType.Offset)
+                if (_buttonType == ButtonMoveModeType.Center)
                 {
                         if (GameConfig.MoveMode == 0)
                         {
