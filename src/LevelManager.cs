@@ -162,6 +162,8 @@ public class LevelManager : MonoBehaviour
 
     public IEnumerator LoadBattleMode()
     {
+        GameController.Instance.SetInGameScore(0);
+        GameController.InGameCoin = 0;
         WarningBoss.SetActive(true);
         yield return Yielders.Get(2f);
         var boss = EnemyPool.Pool.Spawn(BossPrefabs[CurrentLevelSelect]);
