@@ -20,6 +20,7 @@ public class GamePage : PageBase
         public override void Awake()
         {
                 base.Awake();
+                PageBaseBackClicked = ButtonPauseClick;
                 WaveViewAnim.gameObject.SetActive(false);
                 GameController.OnInGameScoreChanged += () =>
                 {

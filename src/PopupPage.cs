@@ -8,6 +8,21 @@ public class PopupPage : PageBase
     public RevicePopup Revive;
 
     /// <summary>
+    /// Back on the pause popup resumes the game; the result and revive popups wait for the player's choice.
+    /// </summary>
+    public override void Awake()
+    {
+        base.Awake();
+        PageBaseBackClicked = () =>
+        {
+            if (Pause.gameObject.activeSelf)
+            {
+                ButtonResume();
+            }
+        };
+    }
+
+    /// <summary>
     /// The end of a game (a won level, a boss beaten, or the end of an endless run): pays the game's
     /// coin and shows the result.
     /// </summary>

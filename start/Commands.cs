@@ -173,6 +173,7 @@ public class Commands
             else if (t.IsEnum) values[i] = Enum.Parse(t, a, true);
             else if (t == typeof(bool)) values[i] = bool.Parse(a);
             else if (t.IsPrimitive || t == typeof(decimal)) values[i] = System.Convert.ChangeType(a, t, CultureInfo.InvariantCulture);
+            else if (a == "null" && !t.IsValueType) values[i] = null;
             else throw new ArgumentException("cannot pass '" + a + "' as " + t.Name);
         }
         return values;

@@ -62,6 +62,7 @@ namespace UnityEngine
         public static void EndLoading()
         {
             Loading = false;
+            MainThreadContext.Install();
             foreach (GameObject go in objects.ToArray())
             {
                 if (go.destroyed || go.isPrefab) continue;
@@ -106,6 +107,7 @@ namespace UnityEngine
                 MonoBehaviour mb = behaviours[i];
                 if (mb.isLive && mb.started && mb.messages.Update != null) Send(mb, mb.messages.Update);
             }
+            MainThreadContext.RunPosted();
             Coroutine.RunAll(false);
             if (Tick != null)
                 foreach (Action<float> handler in Tick.GetInvocationList())
@@ -344,6 +346,9 @@ namespace UnityEngine
             {
                 if (!mb.isLive || mb.started || mb.destroyed) continue;
                 mb.started = true;
+                // Unity sends OnApplicationPause(false) to each script as it starts up, before its Start.
+                MethodInfo pause = FindMessage(mb.GetType(), "OnApplicationPause", 1);
+                if (pause != null) Send(mb, pause, new object[] { false });
                 if (mb.messages.Start == null) continue;
                 if (Send(mb, mb.messages.Start) is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
             }
