@@ -94,11 +94,6 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static void Kill(this Tween t, bool complete = false) => t.Kill(complete);
-
-        /// <summary>Back to the start values, paused.</summary>
-        public static void Rewind(this Tween t, bool includeDelay = true) => t.Rewind(includeDelay);
-
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1) => t.Restart(includeDelay, changeDelayTo);
     }
 
     public static class TweenSettingsExtensions

@@ -90,6 +90,7 @@ namespace DG.Tweening
             killed = true;
         }
 
+        /// <summary>Back to the start values, paused.</summary>
         internal void Rewind(bool includeDelay)
         {
             playing = false;

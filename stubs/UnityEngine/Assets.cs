@@ -28,9 +28,6 @@ namespace UnityEngine
 
         public Rect rect => new Rect(0, 0, texture.width, texture.height);
 
-        /// <summary>In pixels from the rect's bottom left corner.</summary>
-        public Vector2 pivot => new Vector2(rect.width / 2f, rect.height / 2f);
-
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0f));
     }
 

@@ -21,10 +21,7 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => m_GameObject.tag == tag;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
     }
 
@@ -69,13 +66,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             if (!(routine is null) && routine.owner == this) routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (coroutines is null) return;
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.routine == routine) c.Stop();
         }
 
         public void StopAllCoroutines()

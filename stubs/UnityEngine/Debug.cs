@@ -17,11 +17,9 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write(Text(message));
-        public static void Log(object message, Object context) => Write(Text(message));
         public static void LogWarning(object message) => Write("[warn] " + Text(message));
         public static void LogWarning(object message, Object context) => Write("[warn] " + Text(message));
         public static void LogError(object message) => Error(Text(message));
-        public static void LogError(object message, Object context) => Error(Text(message));
         public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args));
         public static void LogWarningFormat(string format, params object[] args) => Write("[warn] " + string.Format(format, args));
         public static void LogErrorFormat(string format, params object[] args) => Error(string.Format(format, args));

@@ -9,19 +9,10 @@ namespace UnityEngine.EventSystems
         /// <summary>Always available (a scene needs none).</summary>
         public static EventSystem current { get; set; } = new EventSystem();
 
-        public bool IsPointerOverGameObject() => Host.PointerOverUI;
         public bool IsPointerOverGameObject(int pointerId) => Host.PointerOverUI;
     }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-    }
+    public class PointerEventData { }
 
     public interface IPointerDownHandler
     {

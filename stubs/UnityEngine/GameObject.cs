@@ -47,8 +47,6 @@ namespace UnityEngine
             Host.ActiveChanged(this, before);
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         // ---- components ----
 
         internal void Attach(Component c)

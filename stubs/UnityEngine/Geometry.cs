@@ -73,21 +73,12 @@ namespace UnityEngine
             this.center = center;
             this.size = size;
         }
-
-        public Vector3 extents => size * 0.5f;
     }
 
     [Serializable]
     public struct LayerMask
     {
         [SerializeField] int m_Mask;
-
-        /// <summary>One bit per layer.</summary>
-        public int value
-        {
-            get => m_Mask;
-            set => m_Mask = value;
-        }
 
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int value) => new LayerMask { m_Mask = value };

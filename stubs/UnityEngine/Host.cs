@@ -16,7 +16,7 @@ namespace UnityEngine
         /// <summary>While true (the scene builder sets it), new objects and components get no life-cycle calls.</summary>
         public static bool Loading;
 
-        /// <summary>SceneManager.LoadScene calls it (with the name, or the build index as text) at the end of the frame.</summary>
+        /// <summary>SceneManager.LoadScene calls it (with the build index as text) at the end of the frame.</summary>
         public static Action<string> SceneLoader;
 
         /// <summary>Called once a frame with the unscaled dt, after the coroutines and before the trigger physics.</summary>

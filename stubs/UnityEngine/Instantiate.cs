@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
         static readonly FieldInfo enabledField = typeof(Behaviour).GetField("m_Enabled", Declared);
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, bool placed, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
         {
             if (original is null || original.destroyed)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -34,7 +34,7 @@ namespace UnityEngine
                 t.position = position;
                 t.rotation = rotation;
             }
-            else if (parent is null || worldStays)
+            else if (parent is null)
             {
                 // The copy keeps the original's place in the world.
                 t.position = src.position;

@@ -78,25 +78,13 @@ namespace UnityEngine
         // ---- copies ----
 
         public static T Instantiate<T>(T original) where T : Object
-            => (T)Cloner.Clone(original, null, false, false, default, default);
+            => (T)Cloner.Clone(original, null, false, default, default);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
-            => (T)Cloner.Clone(original, parent, false, false, default, default);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-            => (T)Cloner.Clone(original, parent, worldPositionStays, false, default, default);
+            => (T)Cloner.Clone(original, parent, false, default, default);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Cloner.Clone(original, null, false, true, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Cloner.Clone(original, parent, false, true, position, rotation);
-
-        public static Object Instantiate(Object original)
-            => Cloner.Clone(original, null, false, false, default, default);
-
-        public static Object Instantiate(Object original, Transform parent)
-            => Cloner.Clone(original, parent, false, false, default, default);
+            => (T)Cloner.Clone(original, null, true, position, rotation);
 
         // ---- search ----
 
@@ -119,11 +107,5 @@ namespace UnityEngine
     /// <summary>A data asset; its state lives in serialized fields.</summary>
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            var so = (T)Activator.CreateInstance(typeof(T), true);
-            so.m_Name = "";
-            return so;
-        }
     }
 }

@@ -32,7 +32,6 @@ namespace UnityEngine
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider is null ? null : collider.transform;
-        public static implicit operator bool(RaycastHit2D hit) => !(hit.collider is null);
     }
 
     public static class Physics2D

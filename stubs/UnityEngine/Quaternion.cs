@@ -84,19 +84,6 @@ namespace UnityEngine
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
         }
 
-        /// <summary>Rotates the point by this rotation.</summary>
-        public static Vector3 operator *(Quaternion q, Vector3 v)
-        {
-            // v' = v + 2w(u x v) + 2 u x (u x v), u = (x, y, z)
-            float tx = 2 * (q.y * v.z - q.z * v.y);
-            float ty = 2 * (q.z * v.x - q.x * v.z);
-            float tz = 2 * (q.x * v.y - q.y * v.x);
-            return new Vector3(
-                v.x + q.w * tx + (q.y * tz - q.z * ty),
-                v.y + q.w * ty + (q.z * tx - q.x * tz),
-                v.z + q.w * tz + (q.x * ty - q.y * tx));
-        }
-
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         // Same rotation when the dot product is (nearly) one, as Unity compares rotations.

@@ -4,7 +4,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) => Host.pendingScene = sceneName;
         public static void LoadScene(int sceneBuildIndex) => Host.pendingScene = sceneBuildIndex.ToString();
     }
 }

@@ -85,12 +85,6 @@ namespace UnityEngine
             set => WorldAngle = value.eulerAngles.z;
         }
 
-        public Quaternion localRotation
-        {
-            get => Quaternion.Euler(0, 0, m_Angle);
-            set => m_Angle = value.eulerAngles.z;
-        }
-
         public Vector3 up
         {
             get
@@ -199,9 +193,7 @@ namespace UnityEngine
             for (int i = 0; i < children.Count; i++) yield return children[i];
         }
 
-        public int GetSiblingIndex() => m_Parent is null ? 0 : m_Parent.children.IndexOf(this);
         public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public void SetSiblingIndex(int index)
         {
