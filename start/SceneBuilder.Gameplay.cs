@@ -14,7 +14,6 @@ public static partial class SceneBuilder
     static GameController Game;
     static PlayerController Player;
     static DroneController Drones;
-    static PathManager Paths;
 
     static void BuildGameplay()
     {
@@ -131,7 +130,7 @@ public static partial class SceneBuilder
     static void BuildPaths()
     {
         var pm = Obj("PathManager");
-        Paths = pm.Add<PathManager>();
+        pm.Add<PathManager>();
         var waypoints = new[]
         {
             // 0: straight down the middle.

@@ -38,7 +38,6 @@ public static partial class SceneBuilder
 {
     static UIManager UI;
     static CombatPowerAnnoune Combat;
-    static TestMenu Tests;
 
     static void BuildUI()
     {
@@ -648,7 +647,7 @@ public static partial class SceneBuilder
     static void BuildTestMenu(GameObject canvas)
     {
         var go = UiObj("TestMenu", canvas);
-        var menu = Tests = go.Add<TestMenu>();
+        var menu = go.Add<TestMenu>();
 
         var show = UiButton(go, "ButtonShowTest", null, menu.ShowHideMenuTest);
         show.gameObject.Add<LongTouchShowTest>().Set("testMenu", menu);

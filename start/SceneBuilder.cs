@@ -22,9 +22,9 @@ using UnityEngine;
 // Shared statics (set while building; read them from BuildUI if needed, core ones exist before BuildUI):
 //   core:     MainCamera (Camera), Data (GameData), Config (GameConfig), Colors (DataConfig),
 //             Sound (SoundController), Quests (QuestController)
-//   gameplay: Levels (LevelManager), Game (GameController), Player (PlayerController), Drones (DroneController),
-//             Paths (PathManager)  -- these exist only after BuildUI.
-//   ui:       UI (UIManager), Combat (CombatPowerAnnoune), Tests (TestMenu); BuildUI needs no WireUI step (the
+//   gameplay: Levels (LevelManager), Game (GameController), Player (PlayerController), Drones (DroneController)
+//             -- these exist only after BuildUI.
+//   ui:       UI (UIManager), Combat (CombatPowerAnnoune); BuildUI needs no WireUI step (the
 //             pause popup's replay button reads Game when clicked).
 // Layers (the project's physics settings, in SetLayerCollisions): 8 Player, 9 PlayerBullet, 10 Enemy (enemy
 // bodies, boss, rocks, gift boxes), 11 EnemyBullet, 12 Item (items, coins), 13 DroneBullet. Only these pairs
