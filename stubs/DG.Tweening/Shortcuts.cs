@@ -49,7 +49,7 @@ namespace DG.Tweening
 
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null) =>
-            new PathTweener(target, path, duration, pathType, pathMode, resolution);
+            new PathTweener(target, path, duration);
 
         /// <summary>Random offsets up to strength around the start, fading out; ends where it began.</summary>
         public static Tweener DOShakePosition(this Camera target, float duration, Vector3 strength)

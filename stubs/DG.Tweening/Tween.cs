@@ -11,7 +11,7 @@ namespace DG.Tweening
     // Numbers as in DOTween's own enums (WaveData serializes an Ease).
     public enum Ease { Linear = 1, OutQuad = 6, OutBack = 27 }
     public enum LoopType { Restart = 0, Yoyo = 1 }
-    public enum PathType { Linear = 0, CatmullRom = 1 }
+    public enum PathType { Linear = 0 }
     public enum PathMode { Full3D = 1, Sidescroller2D = 3 }
     public enum ScrambleMode { None = 0, Numerals = 4 }
 
@@ -230,22 +230,16 @@ namespace DG.Tweening
     internal sealed class PathTweener : Tweener
     {
         readonly Transform transform;
-        readonly PathType pathType;
-        internal readonly PathMode pathMode;
-        readonly int resolution;
         Vector3[] waypoints;
         Vector3 startPos;
         readonly List<Vector3> points = new List<Vector3>();
         readonly List<float> lengths = new List<float>(); // cumulative length at each point
 
-        internal PathTweener(Transform transform, Vector3[] waypoints, float duration, PathType pathType, PathMode pathMode, int resolution)
+        internal PathTweener(Transform transform, Vector3[] waypoints, float duration)
         {
             target = owner = this.transform = transform;
             this.waypoints = waypoints;
             this.duration = duration;
-            this.pathType = pathType;
-            this.pathMode = pathMode;
-            this.resolution = Math.Max(1, resolution);
         }
 
         internal override void Startup()
@@ -257,25 +251,9 @@ namespace DG.Tweening
 
         void Build()
         {
-            var wp = new List<Vector3> { startPos };
-            wp.AddRange(waypoints);
             points.Clear();
-            if (pathType == PathType.Linear || wp.Count < 3)
-                points.AddRange(wp);
-            else
-            {
-                for (int i = 0; i < wp.Count - 1; i++)
-                {
-                    Vector3 p0 = wp[Math.Max(i - 1, 0)], p1 = wp[i], p2 = wp[i + 1], p3 = wp[Math.Min(i + 2, wp.Count - 1)];
-                    for (int k = 0; k < resolution; k++)
-                    {
-                        float t = (float)k / resolution, t2 = t * t, t3 = t2 * t;
-                        points.Add((p1 * 2f + (p2 - p0) * t + (p0 * 2f - p1 * 5f + p2 * 4f - p3) * t2
-                                    + (p1 * 3f - p0 - p2 * 3f + p3) * t3) * 0.5f);
-                    }
-                }
-                points.Add(wp[wp.Count - 1]);
-            }
+            points.Add(startPos);
+            points.AddRange(waypoints);
             lengths.Clear();
             float sum = 0;
             for (int i = 0; i < points.Count; i++)

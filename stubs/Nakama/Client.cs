@@ -1,5 +1,5 @@
 // Stand-in for the Nakama client (Nakama.Client / IClient); not Nakama's code.
-// Every call is answered at once by the in-process server stand-in (ServerStandIn.cs); host, port and key are only kept.
+// Every call is answered at once by the in-process server stand-in (ServerStandIn.cs); host, port and key go unused.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,14 +32,7 @@ namespace Nakama
 
     public class Client : IClient
     {
-        readonly string serverKey, host;
-        readonly int port;
-        readonly bool secure;
-
-        public Client(string serverKey, string host, int port, bool secure)
-        {
-            this.serverKey = serverKey; this.host = host; this.port = port; this.secure = secure;
-        }
+        public Client(string serverKey, string host, int port, bool secure) { }
 
         static ISession Login(Account a) => new Session { UserId = a.Id, Username = a.Username };
 
