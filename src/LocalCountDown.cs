@@ -107,7 +107,14 @@ public class LocalCountDown : MonoBehaviour
     /// </summary>
     public void StopImmediately()
     {
-        Stop();
+        bool wasDone = Done;
+        Done = true;
+        MultiTimeCount = 0;
+        PlayerPrefs.SetString(Key, string.Empty);
+        if (!wasDone && OnStateChanged != null)
+        {
+            OnStateChanged();
+        }
     }
 
     /// <summary>
@@ -128,22 +135,10 @@ public class LocalCountDown : MonoBehaviour
 
     private void Complete()
     {
-        Stop();
+        StopImmediately();
         if (OnComplete != null)
         {
             OnComplete();
-        }
-    }
-
-    private void Stop()
-    {
-        bool wasDone = Done;
-        Done = true;
-        MultiTimeCount = 0;
-        PlayerPrefs.SetString(Key, string.Empty);
-        if (!wasDone && OnStateChanged != null)
-        {
-            OnStateChanged();
         }
     }
 }
