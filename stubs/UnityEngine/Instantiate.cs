@@ -90,7 +90,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static bool IsEngineType(Type t) => t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal);
+        internal static bool IsEngineType(Type t) => t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal);
 
         /// <summary>
         /// The fields an Instantiate copies: Unity's serialized fields (public or [SerializeField],

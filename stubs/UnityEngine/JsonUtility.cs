@@ -134,8 +134,7 @@ namespace UnityEngine
         }
 
         /// <summary>The engine's own base classes (Object, ScriptableObject, MonoBehaviour...) add no fields.</summary>
-        static bool IsEngineBase(Type t) =>
-            typeof(Object).IsAssignableFrom(t) && t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal);
+        static bool IsEngineBase(Type t) => typeof(Object).IsAssignableFrom(t) && Cloner.IsEngineType(t);
 
         sealed class UnityFieldResolver : DefaultContractResolver
         {
