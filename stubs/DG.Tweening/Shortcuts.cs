@@ -15,7 +15,7 @@ namespace DG.Tweening
         internal static float FloatDistance(float a, float b) => Math.Abs(b - a);
         internal static float VecDistance(Vector3 a, Vector3 b) => (b - a).magnitude;
 
-        internal static Tweener Float(Component owner, Func<float> get, Action<float> set, float end, float duration) =>
+        internal static Tweener Float(UnityEngine.Object owner, Func<float> get, Action<float> set, float end, float duration) =>
             new ValueTweener<float>(owner, get, set, end, duration, Float, (a, b) => a + b, FloatDistance);
 
         internal static Tweener Vec(Component owner, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration) =>
@@ -61,8 +61,7 @@ namespace DG.Tweening
         }
 
         public static Tweener DOFade(this Material target, float endValue, float duration) =>
-            new ValueTweener<float>(target, () => target.color.a, v => { Color c = target.color; c.a = v; target.color = c; },
-                endValue, duration, Lerp.Float, (a, b) => a + b, Lerp.FloatDistance);
+            Lerp.Float(target, () => target.color.a, v => { Color c = target.color; c.a = v; target.color = c; }, endValue, duration);
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
     }
