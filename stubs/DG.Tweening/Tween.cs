@@ -433,8 +433,7 @@ namespace DG.Tweening
     {
         public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
         {
-            return new ValueTweener<float>(null, null, v => onVirtualUpdate(v), to, duration,
-                (a, b, f) => a + (b - a) * f).From(from);
+            return new ValueTweener<float>(null, null, v => onVirtualUpdate(v), to, duration, Lerp.Float).From(from);
         }
 
         // As in DOTween, a delayed call ignores Time.timeScale unless told otherwise.
