@@ -17,15 +17,13 @@ namespace Firebase.Analytics
         }
 
         public Parameter(string parameterName, long parameterValue)
+            : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
         {
-            Name = parameterName;
-            Value = parameterValue.ToString(CultureInfo.InvariantCulture);
         }
 
         public Parameter(string parameterName, double parameterValue)
+            : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
         {
-            Name = parameterName;
-            Value = parameterValue.ToString(CultureInfo.InvariantCulture);
         }
 
         public override string ToString()
