@@ -25,11 +25,8 @@ public class EnemyMove : MonoBehaviour
         // An enemy killed on its way still counts as a finished move, or its wave would wait for it forever.
         MoveDone(_onMoveDone);
         Transform viewObj = GetComponent<EnemyBase>().ViewObj;
-        if (viewObj != null)
-        {
-            viewObj.DOKill();
-            viewObj.localPosition = Vector3.zero;
-        }
+        viewObj.DOKill();
+        viewObj.localPosition = Vector3.zero;
         IsAttacking = false;
     }
 
