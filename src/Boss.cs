@@ -11,8 +11,6 @@ public class Boss : EnemyBase
     public string Attack1Anim = "attack1";
     public string Attack3Anim = "attack3";
 
-    [HideInInspector] public WaveData BossWave;
-
     private WaveData _hpWave;
     private int _hpPart;
     private float _baseHp;
@@ -29,7 +27,6 @@ public class Boss : EnemyBase
     {
         Hp = _baseHp;
         base.OnEnable();
-        BossWave = null;
         _hpWave = null;
         _hpPart = 0;
     }
@@ -40,13 +37,19 @@ public class Boss : EnemyBase
         StartCoroutine(AttackLoop());
     }
 
-    public virtual void Update()
+    // The boss wave it fights in, set once it is spawned.
+    public WaveData BossWave
     {
-        if (BossWave != _hpWave)
+        get { return _hpWave; }
+        set
         {
-            _hpWave = BossWave;
+            _hpWave = value;
             SetHpFromWave();
         }
+    }
+
+    public virtual void Update()
+    {
         UIManager.Instance.GamePage.BossHpBar.UpdateHp(CurHp / Hp);
     }
 
