@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Nakama
 {
-    public interface ISession { string UserId { get; } string Username { get; } bool IsExpired { get; } }
+    public interface ISession { string UserId { get; } bool IsExpired { get; } }
     public interface IApiUser { string Id { get; } string Username { get; } }
     public interface IApiUsers { IEnumerable<IApiUser> Users { get; } }
     /// <summary>Wallet is a JSON object of currency amounts, as Nakama sends it.</summary>
@@ -48,7 +48,6 @@ namespace Nakama
     internal sealed class Session : ISession
     {
         public string UserId { get; init; }
-        public string Username { get; init; }
         public bool IsExpired => false;
     }
 
@@ -65,7 +64,6 @@ namespace Nakama
 
     internal sealed class ApiLeaderboardRecord : IApiLeaderboardRecord
     {
-        public string OwnerId { get; init; }
         public string Username { get; init; }
         public string Score { get; init; }
     }

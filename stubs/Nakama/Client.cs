@@ -34,7 +34,7 @@ namespace Nakama
     {
         public Client(string serverKey, string host, int port, bool secure) { }
 
-        static ISession Login(Account a) => new Session { UserId = a.Id, Username = a.Username };
+        static ISession Login(Account a) => new Session { UserId = a.Id };
 
         static Account NewAccount(string username)
         {
