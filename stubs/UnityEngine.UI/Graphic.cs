@@ -29,9 +29,6 @@ namespace UnityEngine.UI
             }
             set => m_Material = value;
         }
-
-        /// <summary>Sizes the RectTransform to the content's own size (see Image).</summary>
-        public virtual void SetNativeSize() { }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -55,7 +52,7 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Sizes the RectTransform to the sprite's size in pixels.</summary>
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             if (m_Sprite && transform is RectTransform rt)
                 rt.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height);
