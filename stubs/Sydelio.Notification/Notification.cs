@@ -14,7 +14,6 @@ namespace Sydelio.Notification
             public DateTime FireTime;
             public string Title;
             public string Message;
-            public Color32 Color;
         }
 
         /// <summary>The notifications scheduled and not cancelled, in the order they were sent.</summary>
@@ -27,8 +26,7 @@ namespace Sydelio.Notification
                 Id = id,
                 FireTime = DateTime.Now.AddMilliseconds(delayMs),
                 Title = title,
-                Message = message,
-                Color = color
+                Message = message
             };
             Scheduled.Add(entry);
             Debug.Log("[notification] #" + id + " at " + entry.FireTime.ToString("yyyy-MM-dd HH:mm:ss") + ": " + title + " - " + message);
