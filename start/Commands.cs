@@ -7,7 +7,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The typed commands of the start program (DESIGN.md): wait, call, click, touch, drag, release, key,
+// The typed commands of the start program (README.md): wait, call, click, touch, drag, release, key,
 // pause, resume, show, print, add, quit. Tests drive the game through the same class.
 public class Commands
 {
@@ -39,8 +39,10 @@ public class Commands
         for (int i = 0; i < frames; i++) Host.Step(FrameTime);
     }
 
+    // The player leaves the game: the phone pauses the app, then quits it.
     public void Quit()
     {
+        Host.SendMessageToAll("OnApplicationPause", true);
         Host.SendMessageToAll("OnApplicationQuit");
     }
 
@@ -132,27 +134,28 @@ public class Commands
         return current.gameObject;
     }
 
+    // A wired button: a public instance method of the scene's component of that type, no property accessor.
     private void Call(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
         var type = FindType(target.Substring(0, dot));
         string name = target.Substring(dot + 1);
-        var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-            .Where(m => m.Name == name && m.GetParameters().Length >= args.Length &&
+        var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            .Where(m => m.Name == name && !m.IsSpecialName && m.GetParameters().Length >= args.Length &&
                         m.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue)).ToList();
-        if (methods.Count == 0) throw new ArgumentException("no public method " + target + " with " + args.Length + " arguments");
+        if (methods.Count == 0 || !typeof(Component).IsAssignableFrom(type))
+        {
+            _out.WriteLine("call " + target + ": refused (only a public instance method of a component in the scene, as a button calls it)");
+            return;
+        }
+        var self = FindComponent(type);
+        if (self == null) throw new ArgumentException("no " + type.Name + " in the scene");
         Exception last = null;
         foreach (var method in methods.OrderBy(m => m.GetParameters().Length))
         {
             object[] values;
             try { values = Convert(method.GetParameters(), args); }
             catch (Exception e) { last = e; continue; }
-            object self = null;
-            if (!method.IsStatic)
-            {
-                self = FindComponent(type);
-                if (self == null) throw new ArgumentException("no " + type.Name + " in the scene");
-            }
             var result = method.Invoke(self, values);
             if (result is IEnumerator routine && self is MonoBehaviour mb) mb.StartCoroutine(routine);
             else if (method.ReturnType != typeof(void)) _out.WriteLine(target + " -> " + Format(result));

@@ -152,7 +152,8 @@ public class QuestsAndSettingsTests
         using var log = new Log();
         using var game = new TestGame();
         game.Run("wait 1", "click UIManager/HomePage/ButtonSetting", "click UIManager/SettingPopup/ButtonRemoveAds",
-            "click UIManager/SettingPopup/ButtonRestore", "click UIManager/SettingPopup/ButtonRate");
+            "click UIManager/SettingPopup/ButtonRestore", "click UIManager/SettingPopup/ButtonRate",
+            "call GameData.set_IsRemoveAds true");
         Assert.False(GameData.IsRemoveAds);
         Assert.Contains("unpaid", log.Text);
         Assert.Contains("restored 0 purchases", log.Text);

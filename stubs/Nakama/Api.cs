@@ -1,5 +1,6 @@
 // Stand-in for the Nakama client's session and API data types (Nakama namespace); not Nakama's code.
 // Only the members the game reads; the values come from the in-process server stand-in (ServerStandIn.cs).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -48,7 +49,8 @@ namespace Nakama
     internal sealed class Session : ISession
     {
         public string UserId { get; init; }
-        public bool IsExpired => false;
+        public DateTime CreateTime { get; } = DateTime.UtcNow;
+        public bool IsExpired => DateTime.UtcNow >= CreateTime + ServerStandIn.TokenLifetime;
     }
 
     internal sealed class ApiUser : IApiUser

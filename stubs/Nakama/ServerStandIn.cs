@@ -23,6 +23,8 @@ namespace Nakama
             public IApiLeaderboardRecord ToApi() => new ApiLeaderboardRecord { Username = Username, Score = Score.ToString() };
         }
 
+        /// <summary>How long a session's token stays valid after login.</summary>
+        internal static readonly TimeSpan TokenLifetime = TimeSpan.FromSeconds(60);
         internal static readonly List<Account> Accounts = new List<Account>();
         internal static readonly Dictionary<(string User, string Collection, string Key), StoredObject> Storage =
             new Dictionary<(string, string, string), StoredObject>();
