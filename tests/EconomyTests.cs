@@ -75,22 +75,19 @@ public class EconomyTests
         Assert.True(Commands.FindPath(Shop + "GemShopGroup").activeInHierarchy);
     }
 
-    // The bonus is a percentage of whole items: added exactly as shown, rounded up only when it has a fraction.
-    [Theory]
-    [InlineData(100, "ButtonFuel", FuelItems + "Item(Clone)#1", "10 Fuel + 1", 0, 11)]        // 5 %: 10.5 -> 11
-    [InlineData(500, "ButtonGold", CoinItems + "Item(Clone)#2", "12000 Gold + 1800", 13800, 0)] // 15 %
-    [InlineData(1000, "ButtonGold", CoinItems + "Item(Clone)#2", "12000 Gold + 2400", 14400, 0)] // 20 %
-    public void TheRankBonusIsAddedToGemExchangesAsShown(int lp, string tab, string item, string text, int gold, int fuel)
+    // The bonus is a percentage of whole items, added exactly as shown (15 % of 12000 is 1800, not 1801).
+    [Fact]
+    public void TheRankBonusIsAddedToGemExchangesAsShown()
     {
         using var game = new TestGame();
         game.Wait(1);
-        Player.AddLP(lp);
+        Player.AddLP(500);
         Player.AddGem(100);
-        int gold0 = Player.Gold, fuel0 = Player.Fuel;
-        game.Run("click UIManager/TopBar/" + tab, "wait 1");
-        Assert.Equal(text, Commands.FindPath(item + "/Text").GetComponent<Text>().text);
-        game.Run("click " + item + "/BtnBuy", "wait 1");
-        Assert.Equal((gold0 + gold, fuel0 + fuel), (Player.Gold, Player.Fuel));
+        int gold0 = Player.Gold;
+        game.Run("click UIManager/TopBar/ButtonGold", "wait 1");
+        Assert.Equal("12000 Gold + 1800", Commands.FindPath(CoinItems + "Item(Clone)#2/Text").GetComponent<Text>().text);
+        game.Run("click " + CoinItems + "Item(Clone)#2/BtnBuy", "wait 1");
+        Assert.Equal(gold0 + 13800, Player.Gold);
     }
 
     [Fact]

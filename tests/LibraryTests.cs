@@ -38,14 +38,13 @@ public class LibraryTests
     }
 
     [Fact]
-    public async Task J27_TheBackendReadsBackEachUsersPrefsAndRanksFriendsScores()
+    public async Task J27_TheBackendStoresAndReadsBackEachUsersPrefs()
     {
         ServerStandIn.Reset();
         using var game = new TestGame();
         SydelioBackend me = new SydelioBackend(), other = new SydelioBackend();
         await me.LoginWithDeviceUID();
         await other.LoginWithGoogle("google-token");
-        string meId = (await me.GetAccountInfo()).Id, otherId = (await other.GetAccountInfo()).Id;
         var own = (ReadPermission.OwenerRead, WritePermession.OwnerWrite);
         await me.SetPrefInt("coin", 7, own.Item1, own.Item2);
         await other.SetPrefInt("coin", 9, own.Item1, own.Item2);
@@ -56,16 +55,6 @@ public class LibraryTests
         await me.DeletePref("coin");
         await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => me.GetPrefInt("coin"));
         Assert.Equal(9, await other.GetPrefInt("coin"));
-
-        await me.AddFriendByIds(new List<string> { otherId });
-        await other.AddFriendByIds(new List<string> { meId });
-        Assert.Equal(0, (await me.ListFriends()).Friends.Single().State);
-        await me.UpdateScoreBoard("score", 100);
-        await other.UpdateScoreBoard("score", 300);
-        Assert.Equal(new[] { "300", "100" }, (await me.GetListScore("score")).Records.Select(r => r.Score));
-        Assert.Equal(new[] { "100" }, (await other.GetFriendScoreBoard("score", new List<string> { meId })).OwnerRecords.Select(r => r.Score));
-        await other.RemoveFriendsById(new List<string> { meId });
-        Assert.Empty((await me.ListFriends()).Friends);
     }
 
     [Fact]

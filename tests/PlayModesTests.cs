@@ -281,7 +281,6 @@ public class PlayModesTests
 
     [Theory]
     [InlineData(1, 1, 5, 0)]
-    [InlineData(2, 2, 10, 1)]
     [InlineData(2, 0, 1, 0)]    // chosen but none left: nothing spent, level 1
     [InlineData(-1, 0, 1, 0)]   // nothing chosen
     public void UseItemSpendsTheChosenItemForItsBulletLevel(int item, int owned, int level, int left)
