@@ -81,7 +81,9 @@ public class Boss : EnemyBase
         {
             hp += part.Hp;
         }
-        CurHp = Hp = hp;
+        // The damage taken while flying in is kept: the bar stays where it was.
+        CurHp = hp * CurHp / Hp;
+        Hp = hp;
     }
 
     // A part is broken when the hp left falls to the sum of the parts after it.

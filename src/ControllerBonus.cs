@@ -12,8 +12,8 @@ public class ControllerBonus : MonoBehaviour
     {
         if (info != null)
         {
-            _purchase.SetContent("Purchase bonus " + info.PerchaseBonus * 100f + " %");
-            _discount.SetContent("Discount " + info.Discount * 100f + " %");
+            _purchase.SetContent("Purchase bonus " + (info.PerchaseBonus * 100f).ToString("G7") + " %");
+            _discount.SetContent("Discount " + (info.Discount * 100f).ToString("G7") + " %");
             _spin.SetState(info.IsSpinReward);
             _coinReward.SetState(info.IsDoubleQuest);
             _coinIncome.SetState(info.IsDoubleCoinInCome);

@@ -27,7 +27,7 @@ public class ItemPage : MonoBehaviour
 
     /// <summary>
     /// A tap on item index: chooses it, or un-chooses it when it was chosen; with none of it left,
-    /// shows its packs to buy instead.
+    /// or for the bomb (spent in the game by the bomb button, never at the start), shows its packs to buy instead.
     /// </summary>
     public void ItemClicked(int index)
     {
@@ -35,7 +35,7 @@ public class ItemPage : MonoBehaviour
         {
             ItemSelect = -1;
         }
-        else if (GameData.Instance.PlayerInfo.NumberItem[index] > 0)
+        else if (index <= (int)TypeItem.Power3 && GameData.Instance.PlayerInfo.NumberItem[index] > 0)
         {
             ItemSelect = index;
         }

@@ -164,6 +164,7 @@ public class LevelManager : MonoBehaviour
     {
         GameController.Instance.SetInGameScore(0);
         GameController.InGameCoin = 0;
+        InGameEnemies.Clear();
         WarningBoss.SetActive(true);
         yield return Yielders.Get(2f);
         var boss = EnemyPool.Pool.Spawn(BossPrefabs[CurrentLevelSelect]);

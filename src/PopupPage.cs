@@ -104,6 +104,27 @@ public class PopupPage : PageBase
         }
     }
 
+    /// <summary>
+    /// NEXT on the result: the next level (or the next boss in boss mode) chosen as a tap on its map chooses it,
+    /// so its lock holds; after the last one, the map.
+    /// </summary>
+    public void ButtonNext()
+    {
+        BackToMap();
+        int next = LevelManager.CurrentLevelSelect + 1;
+        if (LevelManager.PlayMode == ModePlay.Boss)
+        {
+            if (next < GameConfig.Instance.NumBossOffGame)
+            {
+                UIManager.Instance.SelectLevelBossPage.SelectBoss(next);
+            }
+        }
+        else if (next < GameConfig.Instance.NumLevelOfGame)
+        {
+            UIManager.Instance.SelectLevelPage.SelectLevel(next);
+        }
+    }
+
     private void ShowPopup(GameObject popup)
     {
         WinGame.gameObject.SetActive(false);

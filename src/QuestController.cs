@@ -54,6 +54,14 @@ public class QuestController : MonoBehaviour
         PlayerPrefs.SetString(_achieveData, JsonHelper.ToJson(AchieveProgress));
     }
 
+    private void OnApplicationPause(bool isPause)
+    {
+        if (isPause)
+        {
+            SaveData();
+        }
+    }
+
     /// <summary>
     /// Counts one more of type in every mission not yet claimed and every achievement not yet at its last level.
     /// </summary>

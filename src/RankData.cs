@@ -75,7 +75,7 @@ public class RankInfo
 
 	public string GetDescription()
 	{
-		return $"- Purchase bonus {_perchaseBonus * 100} %\n- Discount {_discount * 100} %" 
+		return $"- Purchase bonus {_perchaseBonus * 100:G7} %\n- Discount {_discount * 100:G7} %" 
 			+ ((IsSpinReward)? "\n- Increase spine reward and change":string.Empty)
 			+ ((IsDoubleQuest) ? "\n- Double coin from quest" : string.Empty)
 			+ ((IsDoubleCoinInCome) ? "\n- Increase 1,5 time coin income" : string.Empty);

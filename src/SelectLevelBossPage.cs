@@ -3,12 +3,17 @@ using UnityEngine;
 // The boss map: a choice sets the boss (its level index) for boss mode and opens the start page.
 public class SelectLevelBossPage : PageBase
 {
+    private void OnEnable()
+    {
+        LevelItemUI.ShowLocks(gameObject);
+    }
+
     /// <summary>
     /// A tap on boss index; bosses past the player's current level are locked.
     /// </summary>
     public void SelectBoss(int index)
     {
-        if (index > GameData.Instance.PlayerInfo.CurrentLevel)
+        if (LevelItemUI.IsLocked(index))
         {
             Debug.Log("Boss " + (index + 1) + " is locked");
             return;

@@ -3,12 +3,17 @@ using UnityEngine;
 // The story level map (and the way into endless mode): a choice sets the level and mode to play and opens the start page.
 public class SelectLevelPage : PageBase
 {
+    private void OnEnable()
+    {
+        LevelItemUI.ShowLocks(gameObject);
+    }
+
     /// <summary>
     /// A tap on level index (0 is level 1). Levels past the player's current level are locked.
     /// </summary>
     public void SelectLevel(int index)
     {
-        if (index > GameData.Instance.PlayerInfo.CurrentLevel)
+        if (LevelItemUI.IsLocked(index))
         {
             Debug.Log("Level " + (index + 1) + " is locked");
             return;

@@ -19,8 +19,13 @@ public class ShopPage : PageBase
 
     private void Start()
     {
-        LoadItems();
         UpdateAircraftInfor(Aircrafts[0]);
+    }
+
+    // Each time the page is shown, the items show what the player holds now.
+    private void OnEnable()
+    {
+        RepairAfterLoad();
     }
 
     public void UpdateAircraftInfor(AircraftItemShopUi item)

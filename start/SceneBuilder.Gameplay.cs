@@ -388,7 +388,7 @@ public static partial class SceneBuilder
 
         var drone1 = Obj("Drone1", go);
         GpSprite(drone1, "drone1");
-        drone1.Add<Drone1Attack>().Set("_bulletPrefab", droneBullet);
+        Drones.CurDrone = drone1.Add<Drone1Attack>().Set("_bulletPrefab", droneBullet);
 
         var drone2 = Obj("Drone2", go);
         GpSprite(drone2, "drone2");

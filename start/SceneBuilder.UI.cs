@@ -239,7 +239,8 @@ public static partial class SceneBuilder
         Combat.PlayerPower = UiText(power, "PlayerPower");
         UiButton(power, "ButtonStart", "START", Combat.StartGame, () => power.SetActive(false));
         UiButton(power, "ButtonClose", null, () => power.SetActive(false));
-        UiButton(start, "ButtonPlay", "PLAY", () => power.SetActive(true), Combat.SetData);
+        page.CombatPowerAnnoune = Combat;
+        UiButton(start, "ButtonPlay", "PLAY", page.ButtonPlay);
     }
 
     static void BuildGamePage(GameObject game)
@@ -291,7 +292,7 @@ public static partial class SceneBuilder
         var video = UiButton(winGo, "ButtonVideo", "x2", win.ButtonVideoDoubleCoin);
         win.BtnVideo = video.gameObject.Add<_2dxFX_ColorChange>();
         win.EfxDoubleCoin = UiImage(video.gameObject, "EfxDoubleCoin", "efx_double_coin").gameObject;
-        win.BtnNext = UiButton(winGo, "ButtonNext", "NEXT", page.BackToMap).gameObject;
+        win.BtnNext = UiButton(winGo, "ButtonNext", "NEXT", page.ButtonNext).gameObject;
         UiButton(winGo, "ButtonMap", "MAP", page.BackToMap);
 
         var pauseGo = UiObj("PopupPause", popup, false);

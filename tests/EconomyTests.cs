@@ -129,6 +129,21 @@ public class EconomyTests
     }
 
     [Fact]
+    public void PlayRefusesALevelThatCostsMoreFuelThanThePlayerHasAndLeadsToTheFuelShop()
+    {
+        using var game = new TestGame();
+        game.Wait(1);
+        Player.AddFuel(1 - Player.Fuel);
+        game.Run("click UIManager/HomePage/ButtonPlay", "click UIManager/SelectLevelPage/Scroll/Content/Level1",
+            "click UIManager/StartPage/ButtonPlay");
+        Assert.False(Commands.FindPath("UIManager/StartPage/CombatPowerAnnoune").activeSelf);
+        Assert.Contains("Not enough fuel", game.Run("show UIManager/PopupAnnounce"));
+        game.Run("click UIManager/PopupAnnounce/GetRewardAnnounce/ShopButton", "wait 1");
+        Assert.True(Commands.FindPath(Shop + "FuleShopGroup").activeInHierarchy);
+        Assert.Equal(1, Player.Fuel);
+    }
+
+    [Fact]
     public void TheDailyRewardIsClaimedOnceADay()
     {
         using var game = new TestGame();

@@ -146,6 +146,48 @@ public class PlayModesTests
 
         Assert.Equal("BOSS ", Text("UIManager/PopupPage/PopupWinGame/Mode"));
         Assert.Equal(1, GameData.Instance.PlayerInfo.CurrentLevel);
+        // NEXT leads on to the next boss, now open.
+        game.Run("click UIManager/PopupPage/PopupWinGame/ButtonNext");
+        Assert.True(Active("UIManager/StartPage"));
+        Assert.Equal((1, ModePlay.Boss), (LevelManager.CurrentLevelSelect, LevelManager.PlayMode));
+    }
+
+    [Fact]
+    public void ABossFightAfterAGameLeftWithEnemiesAliveEndsWhenTheBossIsBeaten()
+    {
+        using var game = new TestGame();
+        PlayLevel1(game);
+        for (int i = 0; i < 30 && LevelManager.Instance.InGameEnemies.Count == 0; i++) game.Wait(0.5f);
+        game.Run("click UIManager/GamePage/ButtonPause", "click UIManager/PopupPage/PopupPause/ButtonMap",
+            "click UIManager/SelectLevelPage/ButtonBack");
+        PlayBoss1(game);
+        for (int i = 0; i < 60 && !Active("UIManager/PopupPage/PopupWinGame"); i++) game.Wait(1);
+        Assert.Equal("BOSS ", Text("UIManager/PopupPage/PopupWinGame/Mode"));
+    }
+
+    [Fact]
+    public void TheSavedDroneFliesAndNoneWhileNoneIsOwned()
+    {
+        string data;
+        using (var game = new TestGame())
+        {
+            data = game.DataPath;
+            PlayLevel1(game);
+            Assert.All(Enumerable.Range(0, 5), i => Assert.False(PlayerController.Instance.DroneController.transform.GetChild(i).gameObject.activeSelf));
+            // Drone 4 bought earlier, then chosen on the start page for the next game.
+            GameData.Instance.CurrentPlayer.Drones[3].Level = 0;
+            game.Run("call GameData.SaveShipData", "click UIManager/GamePage/ButtonPause", "click UIManager/PopupPage/PopupPause/ButtonMap",
+                "click UIManager/SelectLevelPage/Scroll/Content/Level1", "click UIManager/StartPage/ButtonDrone",
+                "wait 0.1", "click UIManager/StartPage/PopupDroidOrShip/Content/Item4");
+            Play(game);
+            game.Commands.Quit();
+        }
+        using (var again = new TestGame(data))
+        {
+            PlayLevel1(again);
+            var drones = PlayerController.Instance.DroneController.transform;
+            Assert.Equal(new[] { "Drone4" }, Enumerable.Range(0, 5).Select(drones.GetChild).Where(d => d.gameObject.activeSelf).Select(d => d.name));
+        }
     }
 
     [Fact]
@@ -183,7 +225,11 @@ public class PlayModesTests
         using var game = new TestGame();
         game.Run("wait 1", "click UIManager/HomePage/ButtonBoss", "click UIManager/SelectLevelBossPage/Boss1",
             "click UIManager/StartPage/ItemPage/Item3", "click UIManager/StartPage/PopupBuyItem/BuyItem1/ButtonBuy",
-            "click UIManager/StartPage/PopupBuyItem/ButtonClose");
+            "click UIManager/StartPage/PopupBuyItem/ButtonClose", "click UIManager/StartPage/ItemPage/Item3");
+        // The bomb is bought on the start page, never chosen to be spent at the start.
+        Assert.True(Active("UIManager/StartPage/PopupBuyItem"));
+        Assert.False(Active("UIManager/StartPage/ItemPage/Item3/Selected"));
+        game.Run("click UIManager/StartPage/PopupBuyItem/ButtonClose");
         Play(game);
         Assert.Equal("1", Text("UIManager/GamePage/ButtonBomb/NumberBomb"));
         game.Wait(4);
@@ -225,7 +271,9 @@ public class PlayModesTests
     {
         using var game = new TestGame();
         SetMoveMode(game, "ButtonOffset");
-        DroneController.CurDroneIndex = 0;
+        // A player who owns drone 1 and chose it earlier.
+        GameData.Instance.CurrentPlayer.Drones[0].Level = 0;
+        GameData.Instance.PlayerInfo.IndexDrone = 0;
         PlayLevel1(game);
         game.Run("touch 0 -4", "drag 1.5 -3", "wait 0.5");
         Near(new Vector3(1.5f, -3f), PlayerController.Instance.transform.position);

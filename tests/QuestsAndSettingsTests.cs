@@ -73,6 +73,22 @@ public class QuestsAndSettingsTests
     }
 
     [Fact]
+    public void CountsMadeOutsideAGameAreKeptWhenThePlayerLeaves()
+    {
+        string data;
+        using (var game = new TestGame())
+        {
+            data = game.DataPath;
+            game.Run("wait 1", "click UIManager/HomePage/ButtonDaily", "wait 1", "click UIManager/DailyRewardPage/ButtonClaim");
+            game.Commands.Quit();
+        }
+        using (var again = new TestGame(data))
+        {
+            Assert.Equal(1, QuestController.Instance.AchieveProgress.Find(a => a.Type == TypeQuest.GetDailyReward).CurrentNumber);
+        }
+    }
+
+    [Fact]
     public void EachTypeCountsOnlyItsOwnQuestsAndAClaimedMissionPaysOnceAndStopsCounting()
     {
         using var game = new TestGame();

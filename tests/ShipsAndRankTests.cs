@@ -146,6 +146,19 @@ public class ShipsAndRankTests
     }
 
     [Fact]
+    public void TheShipShopShowsWhatThePlayerHoldsEachTimeItIsShown()
+    {
+        using var game = new TestGame();
+        game.Wait(1);
+        Do(game, "click UIManager/HomePage/ButtonShop", "wait 0.1", "click UIManager/ShopPage/ButtonBack");
+        Assert.Equal("", Text("UIManager/ShopPage/Aircrafts/Aircraft5/TextLevel"));
+        Do(game, "call TestMenu.ButtonUnlockAllMap", "click UIManager/HomePage/ButtonUSA", "wait 0.1",
+            "click " + Usa + "/ButtonGetByLevel", "click UIManager/PopupAnnounce/GetRewardAnnounce/BackButton",
+            "click UIManager/USAPage/ButtonClose", "click UIManager/HomePage/ButtonShop", "wait 0.1");
+        Assert.Equal("0/" + GameData.Instance.ShipsUpgradeData.Ships[4].Levels.Count, Text("UIManager/ShopPage/Aircrafts/Aircraft5/TextLevel"));
+    }
+
+    [Fact]
     public void RankBracketsHoldAtAndPastTheLastThreshold()
     {
         using var game = new TestGame();
@@ -162,6 +175,12 @@ public class ShipsAndRankTests
         Do(game, "click UIManager/HomePage/ButtonRank", "wait 0.1");
         Assert.Equal("Commander", Text("UIManager/RankPopup/PlayerInfoRank/Rank"));
         Assert.Equal("", Text("UIManager/RankPopup/PlayerInfoRank/TextProgress"));
+        // Percentages print as the game's runtime prints a float (7 significant digits).
+        Assert.Equal("Purchase bonus 30 %", Text("UIManager/RankPopup/InfoRankUpdate/Current/purchase/Bonus"));
+        Assert.Equal("Discount 15 %", Text("UIManager/RankPopup/InfoRankUpdate/Current/discount/Bonus"));
+        Do(game, "click UIManager/RankPopup/ButtonDescription", "wait 0.1");
+        Assert.StartsWith("- Purchase bonus 30 %\n- Discount 15 %",
+            Text("UIManager/RankDescriptionPopup/Content/RankDescription(Clone)#4/Description"));
         Assert.Equal(1f, (float)TestGame.Read("PlayerInfoRank._currentProgress.fillAmount"));
     }
 

@@ -80,6 +80,53 @@ public class StoryLevelTests
         Assert.Equal(fuel - level.FuelCost, info.Fuel);
     }
 
+    [Fact]
+    public void NextOnTheWinPopupOpensTheNextLevelsStartPage()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        game.Run("touch 0 -4", "release");
+        WaitFor(game, () => Shown("UIManager/PopupPage/PopupWinGame"), 90);
+        game.Run("click UIManager/PopupPage/PopupWinGame/ButtonNext");
+        Assert.True(Shown("UIManager/StartPage"));
+        Assert.Equal(1, LevelManager.CurrentLevelSelect);
+    }
+
+    static bool[] Locks(string map, string item, int count) =>
+        Enumerable.Range(1, count).Select(i => Shown(map + item + i + "/Lock")).ToArray();
+
+    [Fact]
+    public void EachMapShowsTheLockOfWhatItsChoiceRefusesUntilItOpens()
+    {
+        using var game = new TestGame();
+        game.Run("wait 1", "click UIManager/HomePage/ButtonPlay");
+        const string levels = "UIManager/SelectLevelPage/Scroll/Content/", bosses = "UIManager/SelectLevelBossPage/";
+        Assert.Equal(new[] { false, true, true, true, true, true }, Locks(levels, "Level", 6));
+        game.Run("click UIManager/SelectLevelPage/ButtonBack", "click UIManager/HomePage/ButtonBoss");
+        Assert.Equal(new[] { false, true, true, true, true }, Locks(bosses, "Boss", 5));
+        game.Run("call TestMenu.ButtonUnlockAllMap", "click UIManager/SelectLevelBossPage/ButtonBack", "click UIManager/HomePage/ButtonBoss");
+        Assert.Equal(new[] { false, false, false, false, false }, Locks(bosses, "Boss", 5));
+    }
+
+    [Fact]
+    public void TheBossKeepsTheDamageTakenFlyingInSoItsBarNeverRises()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        game.Run("touch 0 -4", "release");
+        WaitFor(game, () => Shown("UIManager/GamePage/BossHpBar"), 60);
+        var bar = Commands.FindPath("UIManager/GamePage/BossHpBar").GetComponent<BossHpBar>().Progress;
+        var boss = LevelManager.Instance.InGameEnemies.Single().GetComponent<Boss>();
+        bool hitFlyingIn = false;
+        for (float last = 1, t = 0; Shown("UIManager/GamePage/BossHpBar") && t < 60; last = bar.fillAmount, t += Commands.FrameTime)
+        {
+            game.Wait(Commands.FrameTime);
+            hitFlyingIn |= boss.BossWave == null && boss.CurHp < boss.Hp;
+            Assert.True(bar.fillAmount <= last + 1e-5f, "the bar rose from " + last + " to " + bar.fillAmount);
+        }
+        Assert.True(hitFlyingIn);
+    }
+
     // Level 1's first wave parks its enemies in a column at x 0; the ship waits aside, then flies into the lowest.
     static void FlyIntoAnEnemy(TestGame game)
     {
