@@ -2,9 +2,11 @@ using System.Collections;
 using Spine.Unity;
 using UnityEngine;
 
-// A boss enemy (base of Boss5): runs its attack loop once it has flown in, keeps the boss hp bar on its hp,
-// takes its hp from the boss wave when it has one (the sum of the wave's hp parts, else its own Hp) and drops
-// each part's items as the part is broken; its death counts and scores like an enemy's and hides the bar.
+/// <summary>
+/// A boss enemy (base of Boss5): runs its attack loop once it has flown in, keeps the boss hp bar on its hp,
+/// takes its hp from the boss wave when it has one (the sum of the wave's hp parts, else its own Hp) and drops
+/// each part's items as the part is broken; its death counts and scores like an enemy's and hides the bar.
+/// </summary>
 public class Boss : EnemyBase
 {
     public SkeletonAnimation Anim;

@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// One pack of a start item in PopupBuyItem: its price in gold and how many items it gives.
+/// <summary>
+/// One pack of a start item in PopupBuyItem: its price in gold and how many items it gives.
+/// </summary>
 public class BuyItemStartGameUI : MonoBehaviour
 {
     public Image Icon;

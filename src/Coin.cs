@@ -1,8 +1,10 @@
 using DG.Tweening;
 using UnityEngine;
 
-// A coin from a broken gift box: pops out around the box, then flies to the ship and is gone
-// (GiftBox counts its coin; ItemCheckRegion takes it when it comes near the ship).
+/// <summary>
+/// A coin from a broken gift box: pops out around the box, then flies to the ship and is gone
+/// (GiftBox counts its coin; ItemCheckRegion takes it when it comes near the ship).
+/// </summary>
 public class Coin : MonoBehaviour
 {
     public float PopTime = 0.4f;

@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// One ship or drone in PopupDroidOrShip: icon, stars, lock and level.
+/// <summary>
+/// One ship or drone in PopupDroidOrShip: icon, stars, lock and level.
+/// </summary>
 public class DroidShipUI : MonoBehaviour
 {
     public Image Icon;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Shows each change of the player's gold, gem and fuel (as a log line here).
+/// <summary>
+/// Shows each change of the player's gold, gem and fuel (as a log line here).
+/// </summary>
 public class EffectCurrency : MonoBehaviour
 {
     public static EffectCurrency Instance;

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
-// Moves an enemy: along its wave path into its grid cell, around a path in a loop, along a path and away,
-// and its dive at the player's ship and back.
+/// <summary>
+/// Moves an enemy: along its wave path into its grid cell, around a path in a loop, along a path and away,
+/// and its dive at the player's ship and back.
+/// </summary>
 public class EnemyMove : MonoBehaviour
 {
     public bool IsAttacking;

@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Small helpers shared by the game: transforms, paths, angles, UI image sizing and shuffling.
+/// <summary>
+/// Small helpers shared by the game: transforms, paths, angles, UI image sizing and shuffling.
+/// </summary>
 public static class GameHelper
 {
     public static void DeleteImmediateAllChilds(Transform trans)

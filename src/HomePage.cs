@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The home screen; NotifiDaily marks that today's daily reward is waiting.
+/// <summary>
+/// The home screen; NotifiDaily marks that today's daily reward is waiting.
+/// </summary>
 public class HomePage : PageBase
 {
     public GameObject NotifiDaily;

@@ -1,7 +1,9 @@
 using UnityEngine;
 
-// An item dropped in play (0 super, 1 bullet level up, 2.. change of ship): shows its sprites from
-// ItemsData, falls slowly and leaves the screen at the bottom; ItemCheckRegion picks it up.
+/// <summary>
+/// An item dropped in play (0 super, 1 bullet level up, 2.. change of ship): shows its sprites from
+/// ItemsData, falls slowly and leaves the screen at the bottom; ItemCheckRegion picks it up.
+/// </summary>
 public class ItemBase : MonoBehaviour
 {
     public SpriteRenderer InRender;

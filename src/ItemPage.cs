@@ -1,8 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start items on the start page: how many of each the player has, and the one chosen to spend at
-// the start of the next game (ItemSelect, -1 for none). Choosing an item the player lacks opens its shop.
+/// <summary>
+/// The start items on the start page: how many of each the player has, and the one chosen to spend at
+/// the start of the next game (ItemSelect, -1 for none). Choosing an item the player lacks opens its shop.
+/// </summary>
 public class ItemPage : MonoBehaviour
 {
     public int ItemSelect = -1;

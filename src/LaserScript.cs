@@ -1,8 +1,10 @@
 using System.Collections;
 using UnityEngine;
 
-// An enemy's laser beam along its right side: a thin warning line first, then the full beam, which hits
-// the player's ship (tag P) it crosses, then it hides. Runs as a coroutine of the one who fires it.
+/// <summary>
+/// An enemy's laser beam along its right side: a thin warning line first, then the full beam, which hits
+/// the player's ship (tag P) it crosses, then it hides. Runs as a coroutine of the one who fires it.
+/// </summary>
 public class LaserScript : MonoBehaviour
 {
     public float WarningTime = 1f;

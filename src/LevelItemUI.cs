@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// A level's button on the level map; Lock is the lock image over it.
+/// <summary>
+/// A level's button on the level map; Lock is the lock image over it.
+/// </summary>
 public class LevelItemUI : MonoBehaviour
 {
     public GameObject Lock;

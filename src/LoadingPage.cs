@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-// The loading screen (View) shown over a change of screen or while the server is busy.
+/// <summary>
+/// The loading screen (View) shown over a change of screen or while the server is busy.
+/// </summary>
 public class LoadingPage : MonoBehaviour
 {
     public static LoadingPage Instance;

@@ -1,8 +1,10 @@
 using System;
 using UnityEngine;
 
-// A countdown of MaxTime seconds whose end time is kept in PlayerPrefs (under this object's name),
-// so it keeps running while the game is closed and across restarts.
+/// <summary>
+/// A countdown of MaxTime seconds whose end time is kept in PlayerPrefs (under this object's name),
+/// so it keeps running while the game is closed and across restarts.
+/// </summary>
 public class LocalCountDown : MonoBehaviour
 {
     public int MaxTime;

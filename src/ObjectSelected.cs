@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// What a DroidShipUI shows of one ship or drone in PopupDroidOrShip.
+/// <summary>
+/// What a DroidShipUI shows of one ship or drone in PopupDroidOrShip.
+/// </summary>
 public class ObjectSelected
 {
     public Sprite Icon;

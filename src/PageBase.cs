@@ -2,8 +2,10 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 
-// Base of the UI pages: shows and hides the page's object, and while shown answers the back button
-// (its BackButtonEvent sits on BackButtonController's list).
+/// <summary>
+/// Base of the UI pages: shows and hides the page's object, and while shown answers the back button
+/// (its BackButtonEvent sits on BackButtonController's list).
+/// </summary>
 public class PageBase : MonoBehaviour
 {
     /// <summary>

@@ -2,8 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// A ship's gun (base of Player1Attack..Player4Attack): while attacking it fires a volley at FireRate,
-// laid out by BulletLevelsPositionData for the player's bullet level (the top level while super).
+/// <summary>
+/// A ship's gun (base of Player1Attack..Player4Attack): while attacking it fires a volley at FireRate,
+/// laid out by BulletLevelsPositionData for the player's bullet level (the top level while super).
+/// </summary>
 public class PlayerAttack : MonoBehaviour
 {
     public int PlayerIndex;

@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Shows the ship's bullet level on the game page.
+/// <summary>
+/// Shows the ship's bullet level on the game page.
+/// </summary>
 public class PlayerBulletLevelView : MonoBehaviour
 {
     public Text TxtLevel;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The page over the game that holds its popups: the result (PopupWinGame), pause and revive popups.
+/// <summary>
+/// The page over the game that holds its popups: the result (PopupWinGame), pause and revive popups.
+/// </summary>
 public class PopupPage : PageBase
 {
     public PopupWinGame WinGame;

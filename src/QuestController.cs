@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Missions and achievements: counts what the player does by TypeQuest, pays a finished one when
-// claimed, and keeps the counts in PlayerPrefs.
+/// <summary>
+/// Missions and achievements: counts what the player does by TypeQuest, pays a finished one when
+/// claimed, and keeps the counts in PlayerPrefs.
+/// </summary>
 public class QuestController : MonoBehaviour
 {
     public static QuestController Instance;

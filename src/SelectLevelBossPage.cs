@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The boss map: a choice sets the boss (its level index) for boss mode and opens the start page.
+/// <summary>
+/// The boss map: a choice sets the boss (its level index) for boss mode and opens the start page.
+/// </summary>
 public class SelectLevelBossPage : PageBase
 {
     /// <summary>

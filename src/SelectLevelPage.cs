@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The story level map (and the way into endless mode): a choice sets the level and mode to play and opens the start page.
+/// <summary>
+/// The story level map (and the way into endless mode): a choice sets the level and mode to play and opens the start page.
+/// </summary>
 public class SelectLevelPage : PageBase
 {
     /// <summary>

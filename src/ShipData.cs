@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The player's ships and drones (one ShipDataInfor each, lined up with the upgrade data), kept in PlayerPrefs as JSON.
+/// <summary>
+/// The player's ships and drones (one ShipDataInfor each, lined up with the upgrade data), kept in PlayerPrefs as JSON.
+/// </summary>
 [Serializable]
 public class ShipData
 {

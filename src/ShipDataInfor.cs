@@ -1,6 +1,8 @@
 using System;
 
-// The saved state of one ship or drone: its upgrade level (-1 while locked) and the games fought and won with it.
+/// <summary>
+/// The saved state of one ship or drone: its upgrade level (-1 while locked) and the games fought and won with it.
+/// </summary>
 [Serializable]
 public class ShipDataInfor
 {

@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The ship and drone shop: lists every ship and drone, and shows the one tapped with its level,
-// description and power (or damage).
+/// <summary>
+/// The ship and drone shop: lists every ship and drone, and shows the one tapped with its level,
+/// description and power (or damage).
+/// </summary>
 public class ShopPage : PageBase
 {
     public List<AircraftItemShopUi> Aircrafts;

@@ -1,7 +1,9 @@
 using UnityEngine;
 
-// Music and sound effects, each played only while switched on (the switches kept in PlayerPrefs).
-// The audio device here is a stand-in, so playing a clip logs "play <clip name>".
+/// <summary>
+/// Music and sound effects, each played only while switched on (the switches kept in PlayerPrefs).
+/// The audio device here is a stand-in, so playing a clip logs "play &lt;clip name&gt;".
+/// </summary>
 public class SoundController : MonoBehaviour
 {
     public static SoundController Instance;

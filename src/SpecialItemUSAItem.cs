@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// One pack of the USA special offer: its icon, content and price.
+/// <summary>
+/// One pack of the USA special offer: its icon, content and price.
+/// </summary>
 public class SpecialItemUSAItem : MonoBehaviour
 {
     public Image Icon;

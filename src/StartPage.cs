@@ -1,4 +1,6 @@
-// The page before a game: the chosen ship and the start item (ItemPage).
+/// <summary>
+/// The page before a game: the chosen ship and the start item (ItemPage).
+/// </summary>
 public class StartPage : PageBase
 {
     public ItemPage ItemPage;

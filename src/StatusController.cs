@@ -2,7 +2,9 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The praise shown between waves: one status text picked at random, shown for a moment.
+/// <summary>
+/// The praise shown between waves: one status text picked at random, shown for a moment.
+/// </summary>
 public class StatusController : MonoBehaviour
 {
     public Text TxtStatus;

@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The bar over the menus with the player's gold, gem and fuel.
+/// <summary>
+/// The bar over the menus with the player's gold, gem and fuel.
+/// </summary>
 public class TopBar : MonoBehaviour
 {
     public Text TxtGold;

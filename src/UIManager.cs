@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Holds the UI pages for every script that opens or reads one.
+/// <summary>
+/// Holds the UI pages for every script that opens or reads one.
+/// </summary>
 public class UIManager : MonoBehaviour
 {
     public static UIManager Instance;

@@ -1,6 +1,8 @@
 using System;
 
-// One of the player's daily-reward days: Claimed is the date it was claimed on (yyyyMMdd), 0 while unclaimed.
+/// <summary>
+/// One of the player's daily-reward days: Claimed is the date it was claimed on (yyyyMMdd), 0 while unclaimed.
+/// </summary>
 [Serializable]
 public class UserDailyRewardDay
 {

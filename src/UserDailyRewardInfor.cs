@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The player's progress through the daily rewards (one day a calendar day), kept in PlayerPrefs as JSON.
+/// <summary>
+/// The player's progress through the daily rewards (one day a calendar day), kept in PlayerPrefs as JSON.
+/// </summary>
 [Serializable]
 public class UserDailyRewardInfor
 {

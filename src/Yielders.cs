@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Cache of WaitForSeconds by duration, so coroutines can yield the same wait again without a new one each time.
+/// <summary>
+/// Cache of WaitForSeconds by duration, so coroutines can yield the same wait again without a new one each time.
+/// </summary>
 public static class Yielders
 {
     private static readonly Dictionary<float, WaitForSeconds> _waits = new Dictionary<float, WaitForSeconds>();
