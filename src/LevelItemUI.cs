@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// A level's (or boss's) button on its map; Lock is the lock image over it, shown while it is locked.
+/// <summary>
+/// A level's (or boss's) button on its map; Lock is the lock image over it, shown while it is locked.
+/// </summary>
 public class LevelItemUI : MonoBehaviour
 {
     public GameObject Lock;
