@@ -18,7 +18,7 @@ public class EconomyTests
     {
         var old = Console.Out;
         var log = new StringWriter();
-        Console.SetOut(log);
+        Console.SetOut(new TestGame.Tee(log, old));
         try { return game.Run(lines) + log; }
         finally { Console.SetOut(old); }
     }

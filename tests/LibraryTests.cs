@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using Nakama;
 using Sydelio;
 using Sydelio.Common;
 using UnityEngine;
@@ -19,7 +18,7 @@ public class LibraryTests
     {
         var old = Console.Out;
         var log = new StringWriter();
-        Console.SetOut(log);
+        Console.SetOut(new TestGame.Tee(log, old));
         try { action(); }
         finally { Console.SetOut(old); }
         return log.ToString();
@@ -30,7 +29,6 @@ public class LibraryTests
     [Fact]
     public void J27_TestSydelioStoresAndReadsBackTheCoin()
     {
-        ServerStandIn.Reset();
         using var game = new TestGame();
         string log = Logged(() => game.Run("add TestSydelio", "wait 0.1"));
         Assert.Equal(5, Count(log, "Successfully stored objects [saves/"));
@@ -40,7 +38,6 @@ public class LibraryTests
     [Fact]
     public async Task J27_TheBackendReadsBackEachUsersPrefsAndRanksFriendsScores()
     {
-        ServerStandIn.Reset();
         using var game = new TestGame();
         SydelioBackend me = new SydelioBackend(), other = new SydelioBackend();
         await me.LoginWithDeviceUID();
@@ -71,7 +68,6 @@ public class LibraryTests
     [Fact]
     public void J28_TwoTestSocketsMatchAndEachReceivesTheOthersState()
     {
-        ServerStandIn.Reset();
         using var game = new TestGame();
         string log = Logged(() => game.Run("add TestSocket", "add TestSocket", "wait 0.1"));
         Assert.Equal(2, Count(log, "Socket connected."));

@@ -20,7 +20,7 @@ public class QuestsAndSettingsTests
     {
         readonly StringWriter _lines = new StringWriter();
         readonly TextWriter _old = Console.Out;
-        public Log() => Console.SetOut(_lines);
+        public Log() => Console.SetOut(new TestGame.Tee(_lines, _old));
         public string Text => _lines.ToString();
         public int Count(string part) => Text.Split('\n').Count(l => l.Contains(part));
         public void Dispose() => Console.SetOut(_old);
@@ -203,8 +203,8 @@ public class QuestsAndSettingsTests
         SynchronizationContext.SetSynchronizationContext(null);
         using var game = new TestGame();
         game.Run("wait 1", "click UIManager/HomePage/ButtonSetting", "click UIManager/SettingPopup/ButtonRestoreData", "wait 0.1");
-        Assert.Equal(1, Host.ErrorCount);
-        Host.ErrorCount = 0;
+        Assert.Equal(1, game.Errors);
+        game.Errors = 0;
         game.Run("click UIManager/SettingPopup/ButtonClose", "wait 1");
         Assert.Equal(1000, Player.Gold);
     }
@@ -276,9 +276,10 @@ public class QuestsAndSettingsTests
                 DateTime due = DateTime.Today.AddDays(days).AddHours(fireHour);
                 // The game rounds the seconds of the day up, so it may come up to a second early.
                 Assert.InRange((due - entry.FireTime).TotalSeconds, 0, 1.01);
-                Assert.Contains(entry.Title, notifications.Title);
-                Assert.Contains(entry.Message, notifications.Message);
-                Assert.Contains(entry.Title + " - " + entry.Message, log.Text);
+                // Its log line ends in one of the game's titles and one of its messages.
+                string prefix = "[notification] #" + entry.Id + " at " + entry.FireTime.ToString("yyyy-MM-dd HH:mm:ss") + ": ";
+                string text = Assert.Single(log.Text.Split('\n'), l => l.StartsWith(prefix)).TrimEnd('\r').Substring(prefix.Length);
+                Assert.Contains(text, notifications.Title.SelectMany(t => notifications.Message.Select(m => t + " - " + m)));
             }
             // The game started again (as after a resume) takes the waiting notification back.
             using (var again = new TestGame())

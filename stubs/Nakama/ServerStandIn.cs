@@ -37,13 +37,6 @@ namespace Nakama
         static bool pumping;
         static long seq;
 
-        /// <summary>Forgets every account, stored object, friend, leaderboard, ticket and match (for tests).</summary>
-        public static void Reset()
-        {
-            Accounts.Clear(); Storage.Clear(); Friends.Clear(); Leaderboards.Clear();
-            Queue.Clear(); Matches.Clear(); pending.Clear(); pumping = false;
-        }
-
         internal static long NextSeq() => ++seq;
 
         internal static Account Find(ISession session) =>

@@ -21,11 +21,11 @@ namespace Nakama
         void SendMatchState(string matchId, long opCode, string state);
     }
 
-    public interface IMatchmakerTicket { string Ticket { get; } }
-    public interface IMatchmakerMatched { string Ticket { get; } string Token { get; } }
+    public interface IMatchmakerTicket { }
+    public interface IMatchmakerMatched { string Token { get; } }
     public interface IMatch { string Id { get; } }
-    public interface IUserPresence { string UserId { get; } string Username { get; } }
-    public interface IMatchState { string MatchId { get; } long OpCode { get; } byte[] State { get; } IUserPresence UserPresence { get; } }
+    public interface IUserPresence { string Username { get; } }
+    public interface IMatchState { string MatchId { get; } byte[] State { get; } }
 
     internal sealed class MatchmakerTicket : IMatchmakerTicket
     {
@@ -51,7 +51,6 @@ namespace Nakama
 
     internal sealed class UserPresence : IUserPresence
     {
-        public string UserId { get; init; }
         public string Username { get; init; }
     }
 
@@ -120,7 +119,7 @@ namespace Nakama
             {
                 if (!ServerStandIn.Matches.TryGetValue(matchId, out var match) || !match.Presences.Contains(this)) return;
                 var msg = new MatchState { MatchId = matchId, OpCode = opCode, State = data,
-                    UserPresence = new UserPresence { UserId = from.Id, Username = from.Username } };
+                    UserPresence = new UserPresence { Username = from.Username } };
                 foreach (var s in match.Presences.ToArray())
                     if (s != this) s.OnMatchState?.Invoke(s, msg);
             });

@@ -18,7 +18,6 @@ namespace Purchasing
     public class Product
     {
         public string Id { get; }
-        public ProductType Type { get; }
         public float Price { get; }
 
         /// <summary>Price as the store shows it, in US dollars: "$1.99".</summary>
@@ -27,10 +26,9 @@ namespace Purchasing
             get { return "$" + Price.ToString("0.00", CultureInfo.InvariantCulture); }
         }
 
-        internal Product(string id, ProductType type, float price)
+        internal Product(string id, float price)
         {
             Id = id;
-            Type = type;
             Price = price;
         }
     }
@@ -41,7 +39,7 @@ namespace Purchasing
 
         public static void AddProduct(string id, ProductType type, float price)
         {
-            Products[id] = new Product(id, type, price);
+            Products[id] = new Product(id, price);
         }
 
         /// <summary>The registered product, or null when the store does not know the id.</summary>

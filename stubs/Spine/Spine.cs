@@ -5,45 +5,15 @@ using UnityEngine;
 
 namespace Spine
 {
-    public class Animation
-    {
-        public string Name { get; }
-
-        public Animation(string name)
-        {
-            Name = name;
-        }
-    }
-
-    /// <summary>What plays on one track.</summary>
-    public class TrackEntry
-    {
-        public int TrackIndex { get; internal set; }
-        public Animation Animation { get; internal set; }
-        public bool Loop { get; internal set; }
-        public float MixDuration { get; internal set; }
-    }
-
-    /// <summary>Records the animation set on each track.</summary>
+    /// <summary>Records the name of the animation set on each track.</summary>
     public class AnimationState
     {
-        readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
+        readonly Dictionary<int, string> tracks = new Dictionary<int, string>();
 
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) =>
-            Set(trackIndex, new Animation(animationName), loop, 0);
+        public void SetAnimation(int trackIndex, string animationName, bool loop) => tracks[trackIndex] = animationName;
 
         /// <summary>Mixes the track out to the setup pose over mixDuration seconds.</summary>
-        public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration) =>
-            Set(trackIndex, new Animation("<empty>"), false, mixDuration);
-
-        public TrackEntry GetCurrent(int trackIndex) => tracks.TryGetValue(trackIndex, out TrackEntry e) ? e : null;
-
-        TrackEntry Set(int trackIndex, Animation animation, bool loop, float mix)
-        {
-            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = animation, Loop = loop, MixDuration = mix };
-            tracks[trackIndex] = entry;
-            return entry;
-        }
+        public void SetEmptyAnimation(int trackIndex, float mixDuration) => tracks[trackIndex] = "<empty>";
     }
 }
 

@@ -12,8 +12,6 @@ namespace Sydelio.Notification
         {
             public int Id;
             public DateTime FireTime;
-            public string Title;
-            public string Message;
         }
 
         /// <summary>The notifications scheduled and not cancelled, in the order they were sent.</summary>
@@ -24,9 +22,7 @@ namespace Sydelio.Notification
             var entry = new Entry
             {
                 Id = id,
-                FireTime = DateTime.Now.AddMilliseconds(delayMs),
-                Title = title,
-                Message = message
+                FireTime = DateTime.Now.AddMilliseconds(delayMs)
             };
             Scheduled.Add(entry);
             Debug.Log("[notification] #" + id + " at " + entry.FireTime.ToString("yyyy-MM-dd HH:mm:ss") + ": " + title + " - " + message);

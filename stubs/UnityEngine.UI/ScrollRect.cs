@@ -23,7 +23,6 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged
         {
             get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
         }
     }
 }

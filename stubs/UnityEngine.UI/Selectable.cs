@@ -17,7 +17,7 @@ namespace UnityEngine.UI
             set => m_Interactable = value;
         }
 
-        /// <summary>The target graphic as an Image: the Graphic on this object unless one was set.</summary>
+        /// <summary>The target graphic as an Image: the Graphic on this object.</summary>
         public Image image
         {
             get
@@ -25,7 +25,6 @@ namespace UnityEngine.UI
                 if (!m_TargetGraphic) m_TargetGraphic = GetComponent<Graphic>();
                 return m_TargetGraphic as Image;
             }
-            set => m_TargetGraphic = value;
         }
     }
 
@@ -39,7 +38,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get => m_OnClick;
-            set => m_OnClick = value;
         }
     }
 
@@ -61,7 +59,6 @@ namespace UnityEngine.UI
         public float value
         {
             get => m_Value;
-            set => m_Value = value;
         }
     }
 }

@@ -6,8 +6,8 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; set; } = 100;
-        public virtual int height { get; set; } = 100;
+        public virtual int width { get; } = 100;
+        public virtual int height { get; } = 100;
     }
 
     public class Texture2D : Texture { }
@@ -26,9 +26,9 @@ namespace UnityEngine
             }
         }
 
-        public Rect rect => new Rect(0, 0, texture.width, texture.height);
+        public Rect rect => new Rect(texture.width, texture.height);
 
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0f));
+        public Bounds bounds => new Bounds(new Vector3(rect.width / 100f, rect.height / 100f, 0f));
     }
 
     public class Material : Object

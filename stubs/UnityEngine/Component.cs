@@ -16,7 +16,6 @@ namespace UnityEngine
         public string tag
         {
             get => m_GameObject.tag;
-            set => m_GameObject.tag = value;
         }
 
         public bool CompareTag(string tag) => m_GameObject.tag == tag;

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Debug: one line per message on standard output ("[warn] ", "[error] " prefixes);
-// error lines are counted in Host.ErrorCount. Not Unity's code.
+// Stand-in for Unity's Debug: one line per message on standard output ("[warn] ", "[error] " prefixes).
+// Not Unity's code.
 using System;
 
 namespace UnityEngine
@@ -12,7 +12,6 @@ namespace UnityEngine
 
         static void Error(string text)
         {
-            Host.CountError();
             Write("[error] " + text);
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.EventSystems as the game uses it: the current EventSystem answers
-// whether the pointer is over UI (Host.PointerOverUI); pointer handler interfaces. Not Unity's code.
+// whether the pointer is over UI (it never is: a host touch is not over any UI); pointer handler
+// interfaces. Not Unity's code.
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
@@ -7,9 +8,10 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         /// <summary>Always available (a scene needs none).</summary>
-        public static EventSystem current { get; set; } = new EventSystem();
+        public static EventSystem current { get; } = new EventSystem();
 
-        public bool IsPointerOverGameObject(int pointerId) => Host.PointerOverUI;
+        // A host touch is never over the UI.
+        public bool IsPointerOverGameObject(int pointerId) => false;
     }
 
     public class PointerEventData { }

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 
 namespace UnityEngine
 {
@@ -21,20 +20,6 @@ namespace UnityEngine
 
         /// <summary>Called once a frame with the unscaled dt, after the coroutines and before the trigger physics.</summary>
         public static event Action<float> Tick;
-
-        /// <summary>What EventSystem.current.IsPointerOverGameObject answers.</summary>
-        public static bool PointerOverUI;
-
-        static int errorCount;
-
-        /// <summary>Error lines printed so far (Debug.LogError*, and exceptions caught in scripts' messages).</summary>
-        public static int ErrorCount
-        {
-            get => errorCount;
-            set => errorCount = value;
-        }
-
-        internal static void CountError() => Interlocked.Increment(ref errorCount);
 
         static string persistentDataPath;
 

@@ -19,7 +19,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
+        public Vector2 position { get; }
     }
 
     /// <summary>Mouse-style input fed by Host.PointerDown/Move/Up and Host.KeyDown; edges last one frame.</summary>

@@ -5,11 +5,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>An axis-aligned box of size * |lossyScale| centred at position + offset.</summary>
+    /// <summary>An axis-aligned box of size * |lossyScale| centred at position.</summary>
     public class Collider2D : Behaviour
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
         public bool isTrigger = true;
         /// <summary>Bumped when the collider stops taking part, so a later overlap is a new contact.</summary>
         [NonSerialized] internal int epoch;
@@ -20,7 +19,7 @@ namespace UnityEngine
         {
             Vector3 p = transform.position, s = transform.lossyScale;
             float hx = Math.Abs(size.x * s.x) / 2, hy = Math.Abs(size.y * s.y) / 2;
-            float cx = p.x + offset.x, cy = p.y + offset.y;
+            float cx = p.x, cy = p.y;
             minX = cx - hx; maxX = cx + hx;
             minY = cy - hy; maxY = cy + hy;
         }

@@ -34,7 +34,6 @@ namespace UnityEngine
                 }
                 return m_Material;
             }
-            set { m_Material = value; ownMaterial = true; }
         }
     }
 
@@ -64,9 +63,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Animator : Behaviour

@@ -204,7 +204,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A UI transform: anchoredPosition is the local x,y; rect comes from sizeDelta and pivot.</summary>
+    /// <summary>A UI transform: anchoredPosition is the local x,y; rect comes from sizeDelta.</summary>
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
@@ -222,8 +222,8 @@ namespace UnityEngine
         {
             get
             {
-                Vector2 s = sizeDelta, p = pivot;
-                return new Rect(-p.x * s.x, -p.y * s.y, s.x, s.y);
+                Vector2 s = sizeDelta;
+                return new Rect(s.x, s.y);
             }
         }
     }
