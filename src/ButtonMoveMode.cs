@@ -22,11 +22,13 @@ public class ButtonMoveMode : MonoBehaviour
                         }
                 });
 
-                GameEvent.OnMoveModeChanged += () =>
-                {
-                        UpdateState();
-                };
+                GameEvent.OnMoveModeChanged += UpdateState;
                 UpdateState();
+        }
+
+        private void OnDestroy()
+        {
+                GameEvent.OnMoveModeChanged -= UpdateState;
         }
 
         private void UpdateState()

@@ -7,7 +7,7 @@ public class GameData : MonoBehaviour
 {
     public static GameData Instance;
 
-    private System.TimeSpan _timer;
+    private System.DateTime _timer;
 
     public static string Region = "None";
 
@@ -51,7 +51,7 @@ public class GameData : MonoBehaviour
 
     private void Awake()
     {
-        _timer = DateTime.Now.TimeOfDay;
+        _timer = DateTime.Now;
         // Instance is set before LoadData so anything reached during loading can already use
         // GameData.Instance.
         Instance = this;
@@ -161,6 +161,7 @@ public class GameData : MonoBehaviour
         CurrentPlayer.SaveDrone();
         CurrentPlayer.SaveShip();
         PlayerInfo.SaveData();
+        DailyRewardInfor.SaveData();
     }
 
     public float GetPlayerCp()
@@ -259,10 +260,10 @@ public class GameData : MonoBehaviour
     {
         // An ad is shown on the first resume, or when more than 50 seconds have passed since the
         // last one. It is skipped right after a video or when ads are removed.
-        if ((_watchFirstTime || (System.DateTime.Now.TimeOfDay - _timer).TotalSeconds > 50) && (!_isVideo && !_isRemoveAds))
+        if ((_watchFirstTime || (System.DateTime.Now - _timer).TotalSeconds > 50) && (!_isVideo && !_isRemoveAds))
         {
             _watchFirstTime = false;
-            _timer = System.DateTime.Now.TimeOfDay;
+            _timer = System.DateTime.Now;
             Sydelio.Common.Ads.ShowFullScreen("Hide_App", afterLoad, 0.2f);
             
         }

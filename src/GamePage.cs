@@ -102,7 +102,7 @@ public class GamePage : PageBase
                 float timer = 0;
                 while (timer < _timeBombAvaliable)
                 {
-                        timer += deltaTime;
+                        timer += Time.deltaTime;
                         ImgColddown.fillAmount = 1 - timer / _timeBombAvaliable;
                         yield return w;
 

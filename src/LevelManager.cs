@@ -124,7 +124,7 @@ public class LevelManager : MonoBehaviour
             WarningBoss.SetActive(false);
         Debug.Log(Application.persistentDataPath);
         Instance = this;
-        _sceneSize = new Vector2(Camera.main.orthographicSize / Camera.main.aspect, Camera.main.orthographicSize);
+        _sceneSize = new Vector2(Camera.main.orthographicSize * Camera.main.aspect, Camera.main.orthographicSize);
         _smallSceneSize = _sceneSize;
         _sceneSize.x -= 0.1f;
         _sceneSize.y -= 0.1f;
@@ -230,7 +230,7 @@ public class LevelManager : MonoBehaviour
                 LoadWaveForEndless(ref currentWaves, hasLoadMeteor, i);
                 break;
             }
-            if (i == _numberWavePerBoss - 1 && bossWaves.Count >= 0)
+            if (i == _numberWavePerBoss - 1 && bossWaves.Count > 0)
             {
                 currentWaves.Add(bossWaves[UnityEngine.Random.Range(0, bossWaves.Count)]);
             }
@@ -547,7 +547,7 @@ public class LevelManager : MonoBehaviour
         {
             EnemyWaveData enemy = wave.Enemies[cell.Row].Rows[cell.Coll];
 
-            if (enemy.EnemyId == -1) continue;
+            if (enemy.EnemyId == -1) { numEnemiesOfWave--; continue; }
 
             var spawned = EnemyPool.Pool.Spawn(EnemyPrefabs[enemy.EnemyId]);
             spawned.GetComponent<Enemy>().NoDam = wave.NoDam;

@@ -7,7 +7,7 @@ using DG.Tweening;
 /// Opens the test menu code entry once the pointer stays down for _timeTouch seconds, 0.5 by
 /// default.
 /// </summary>
-public class LongTouchShowTest : MonoBehaviour, IPointerDownHandler, IPointerExitHandler
+public class LongTouchShowTest : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
 {
     float timer;
     float _timeTouch = 0.5f;
@@ -40,6 +40,13 @@ public class LongTouchShowTest : MonoBehaviour, IPointerDownHandler, IPointerExi
     public void OnPointerDown(PointerEventData eventData)
     {
         _isTouch = true;
+        timer = 0;
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        _isTouch = false;
+        timer = 0;
     }
 
     public void OnPointerExit(PointerEventData eventData)

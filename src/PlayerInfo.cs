@@ -162,6 +162,7 @@ public class PlayerInfo
         IndexDrone = oldInfo.IndexDrone;
         CurrentLevel = oldInfo.CurrentLevel;
 		_currentLP = oldInfo.CurrentLp;
+		_extraLife = oldInfo.ExtraLife;
 		if (oldInfo.NumberItem == null || oldInfo.NumberItem.Count == 0)
         {
             _numberItem = new List<int>();

@@ -142,7 +142,7 @@ public class ShopCoinItem : MonoBehaviour
         }
         else
         {
-            TextPrice.text = isVideo ? string.Empty : "$ " + Infor.Price;
+            TextPrice.text = isVideo ? string.Empty : (_infor.BuyType == ShopCoinBuyType.Dolar ? "$ " : string.Empty) + Infor.Price;
         }
 
         TextPrice.color = _infor.BuyType == ShopCoinBuyType.Dolar

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 public class ViewFps : MonoBehaviour
 {
-        private float accum = 0; // Sum of the FPS values measured so far
-        private int frames = 0; // Frames counted so far
+        private float accum = 0; // Sum of the FPS values measured since the last reset
+        private int frames = 0; // Frames counted since the last reset
         private string sFPS = string.Empty;
         public int nbDecimal = 1;
         [SerializeField] private Text _txtFps;
@@ -27,5 +27,10 @@ public class ViewFps : MonoBehaviour
                 sFPS = fps.ToString("f" + Mathf.Clamp(nbDecimal, 0, 10)) + " fps";
 
                 _txtFps.text = sFPS;
+                if (frames >= 30)
+                {
+                        accum = 0;
+                        frames = 0;
+                }
         }
 }

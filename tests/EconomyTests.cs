@@ -173,13 +173,11 @@ public class EconomyTests
         {
             sameDay.Run("wait 1", "click UIManager/HomePage/ButtonDaily", "wait 1");
             Assert.Contains("not interactable", sameDay.Run("click UIManager/DailyRewardPage/ButtonClaim"));
+            // The claim was made yesterday: the date as the game keeps it (yyyyMMdd), saved by GameData.
+            DateTime yesterday = DateTime.Today.AddDays(-1);
+            GameData.Instance.DailyRewardInfor.Days[0].Claimed = yesterday.Year * 10000 + yesterday.Month * 100 + yesterday.Day;
+            sameDay.Run("call GameData.SaveDailyReward");
         }
-        // The claim was made yesterday: the date as the game saves it (yyyyMMdd).
-        DateTime yesterday = DateTime.Today.AddDays(-1);
-        int claimed = yesterday.Year * 10000 + yesterday.Month * 100 + yesterday.Day;
-        var saved = JsonUtility.FromJson<UserDailyRewardInfor>(PlayerPrefs.GetString("_dailyRewardData"));
-        saved.Days[0].Claimed = claimed;
-        PlayerPrefs.SetString("_dailyRewardData", JsonUtility.ToJson(saved));
 
         using (var nextDay = new TestGame(data))
         {

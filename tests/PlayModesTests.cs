@@ -259,8 +259,8 @@ public class PlayModesTests
         Assert.Equal(1, GameData.Instance.PlayerInfo.NumberItem[3]);
         game.Run("wait 10", "click UIManager/GamePage/ButtonBomb");
         Assert.Equal(1, GameData.Instance.PlayerInfo.NumberItem[3]);
-        // The cool-down fills in steps of 0.01 s a frame: 20 s of it take 2000 frames.
-        game.Wait(30);
+        // The cool-down lasts its 20 s of game time.
+        game.Wait(10.1f);
         Assert.True(PlayerController.Instance.canThrowBomb);
         game.Run("click UIManager/GamePage/ButtonBomb");
         Assert.Equal(0, GameData.Instance.PlayerInfo.NumberItem[3]);

@@ -233,7 +233,7 @@ public class QuestsAndSettingsTests
     static void SecondsPass(int seconds)
     {
         var timer = typeof(GameData).GetField("_timer", BindingFlags.NonPublic | BindingFlags.Instance);
-        timer.SetValue(GameData.Instance, (TimeSpan)timer.GetValue(GameData.Instance) - TimeSpan.FromSeconds(seconds));
+        timer.SetValue(GameData.Instance, (DateTime)timer.GetValue(GameData.Instance) - TimeSpan.FromSeconds(seconds));
     }
 
     [Fact]
@@ -352,5 +352,10 @@ public class QuestsAndSettingsTests
         game.Run("click UIManager/TestMenu/PopupCodeTest/ButtonOk", "click UIManager/TestMenu/ButtonShowTest");
         Assert.False(UnityEngine.Object.FindObjectOfType<TestMenu>().IsDebug);
         Assert.False(Commands.FindPath("UIManager/TestMenu/TestGroup").activeSelf);
+
+        // A reloaded scene's move mode buttons replace the old ones' handlers.
+        for (int i = 0; i < 2; i++)
+            game.Run("call TestMenu.ButtonReloadSceneClick", "wait 1", "click UIManager/HomePage/ButtonSetting", "click UIManager/SettingPopup/ButtonClose");
+        Assert.Equal(2, GameEvent.OnMoveModeChanged.GetInvocationList().Length);
     }
 }

@@ -278,6 +278,25 @@ public class StoryLevelTests
         Assert.DoesNotContain(BulletPool.Pool._spawned, b => b.GetComponent<PlayerBullet>().PlayerId == 0);
     }
 
+    // An empty grid slot on a path holds no enemy, and its wave does not wait for one there.
+    [Fact]
+    public void AnEmptySlotOnAPathDoesNotHoldItsWave()
+    {
+        using var game = new TestGame();
+        var level = new LevelData();
+        JsonUtility.FromJsonOverwrite(JsonUtility.ToJson(LevelManager.Instance.Levels[0]), level);
+        level.Waves[0].Paths[0].Cells.Add(new Cell());
+        LevelManager.Instance.Levels[0] = level;
+        StartLevel(game, 1);
+        Touch(game, 0, -4);
+        DragShipTo(game, new Vector3(-3, -4));
+        WaitFor(game, () => LevelManager.Instance.InGameEnemies.Count > 0, 15);
+        game.Wait(5);
+        Assert.Equal(3, LevelManager.Instance.InGameEnemies.Count);
+        game.Run("call PlayerController.ThrowBomb");
+        WaitFor(game, () => Commands.FindPath("UIManager/GamePage/WaveView/TxtWave").GetComponent<UnityEngine.UI.Text>().text == "ROUND 2/5", 10);
+    }
+
     // A rock, an enemy bullet, a laser or a diving enemy that meets the ship kills it (PlayerController.OnTriggerStay2D,
     // EnemyBullet, LaserScript, EnemyMove.MoveAttackPlayer); the lost game then goes back to the map.
     [Theory]

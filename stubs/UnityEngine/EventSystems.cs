@@ -21,6 +21,11 @@ namespace UnityEngine.EventSystems
         void OnPointerDown(PointerEventData eventData);
     }
 
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
     public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
