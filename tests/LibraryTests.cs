@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Sydelio;
@@ -113,6 +114,65 @@ public class LibraryTests
         Assert.Equal(2, Count(log, "[warn] Unibus.Dispatch failed to send"));
         Assert.Contains("[warn] Unibus.Dispatch failed to send: (key:1, action:)", log);
         Assert.Contains("[warn] Unibus.Dispatch failed to send: (key:win, action:)", log);
+    }
+
+    struct Pong { }
+
+    class Ear
+    {
+        public int Heard;
+        public void Hear(Pong p) => Heard++;
+        public void Hear(object o) => Heard++;
+    }
+
+    [Fact]
+    public void J29_EventBusKeepsTwoListenersWhoseCallbacksShareAHash()
+    {
+        using var game = new TestGame();
+        // Of the many listeners a game makes, two sooner or later share an identity hash, and so their callbacks' hash.
+        var byHash = new Dictionary<int, Ear>();
+        Ear a, b = new Ear();
+        while (!byHash.TryGetValue(RuntimeHelpers.GetHashCode(b), out a)) { byHash[RuntimeHelpers.GetHashCode(b)] = b; b = new Ear(); }
+        foreach (var ear in new[] { a, b })
+        {
+            EventBus.Register<Pong>(ear.Hear);
+            EventBus.Register("Hash", ear.Hear);
+            EventBus.Register(7, ear.Hear);
+        }
+        void DispatchAll() { EventBus.Dispatch(new Pong()); EventBus.Dispatch("Hash"); EventBus.Dispatch(7); }
+        DispatchAll();
+        Assert.Equal((3, 3), (a.Heard, b.Heard));
+        EventBus.UnRegister<Pong>(b.Hear);
+        EventBus.UnRegister("Hash", b.Hear);
+        EventBus.UnRegister(7, b.Hear);
+        DispatchAll();
+        Assert.Equal((6, 3), (a.Heard, b.Heard));
+        EventBus.UnRegister<Pong>(a.Hear);
+        EventBus.UnRegister("Hash", a.Hear);
+        EventBus.UnRegister(7, a.Hear);
+    }
+
+    [Fact]
+    public void J29_EventBusCallbacksMayLeaveOrJoinDuringADispatch()
+    {
+        using var game = new TestGame();
+        var got = new List<string>();
+        Action<object> first = null, second = o => got.Add("second"), late = o => got.Add("late");
+        first = o =>
+        {
+            got.Add("first");
+            EventBus.UnRegister("Join", first);
+            EventBus.Register("Join", late);
+        };
+        EventBus.Register("Join", first);
+        EventBus.Register("Join", second);
+        EventBus.Dispatch("Join");
+        Assert.Equal(new[] { "first", "second" }, got);
+        got.Clear();
+        EventBus.Dispatch("Join");
+        Assert.Equal(new[] { "late", "second" }, got.OrderBy(s => s));
+        EventBus.UnRegister("Join", second);
+        EventBus.UnRegister("Join", late);
     }
 
     class Listener : MonoBehaviour { }

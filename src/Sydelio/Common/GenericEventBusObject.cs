@@ -5,11 +5,11 @@ using System.Collections.Generic;
 namespace Sydelio.Common
 {
     /// <summary>
-    /// Maps each event type to its callbacks, which are stored by the callback's hash code.
+    /// Maps each event type to its callbacks, which are stored by the callback itself.
     /// </summary>
     sealed internal class GenericEventBusObject : Service<GenericEventBusObject>
     {
-        private readonly Dictionary<System.Type, Dictionary<int, Action<object>>> observerDictionary = new Dictionary<System.Type, Dictionary<int, Action<object>>>();
+        private readonly Dictionary<System.Type, Dictionary<Delegate, Action<object>>> observerDictionary = new Dictionary<System.Type, Dictionary<Delegate, Action<object>>>();
 
         private GenericEventBusObject()
         {
@@ -17,73 +17,67 @@ namespace Sydelio.Common
 
         public void Register<T>(Action<T> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-
             // Dispatch<T> passes a T or default(T), so this cast always matches the registered
             // type.
             Action<object> action = (_object) => eventCallback((T)_object);
-            this.Register<T>(hashCode, action);
+            this.Register<T>(eventCallback, action);
         }
 
 
         public void Register<T>(Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-
             Action<object> action = (_object) => eventCallback();
-            this.Register<T>(hashCode, action);
+            this.Register<T>(eventCallback, action);
         }
 
         public void UnRegister<T>(Action<T> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-            this.RemoveByHashCode<T>(hashCode);
+            this.RemoveCallback<T>(eventCallback);
         }
 
         public void UnRegister<T>(Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-            this.RemoveByHashCode<T>(hashCode);
+            this.RemoveCallback<T>(eventCallback);
         }
 
-        private void Register<T>(int hashCode, Action<object> action)
+        private void Register<T>(Delegate eventCallback, Action<object> action)
         {
             var type = typeof(T);
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
 
             if (this.observerDictionary.TryGetValue(type, out callbackDictionary) == false)
             {
-                callbackDictionary = new Dictionary<int, Action<object>>();
+                callbackDictionary = new Dictionary<Delegate, Action<object>>();
                 observerDictionary[type] = callbackDictionary;
             }
 
-            // A callback with the same hash code replaces the stored one, so registering the same
-            // delegate twice still calls it once per dispatch.
-            callbackDictionary[hashCode] = action;
+            // An equal callback (same method, same target) replaces the stored one, so registering
+            // the same delegate twice still calls it once per dispatch.
+            callbackDictionary[eventCallback] = action;
         }
 
-        private void RemoveByHashCode<T>(int hashCode)
+        private void RemoveCallback<T>(Delegate eventCallback)
         {
             var type = typeof(T);
 
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
             if (observerDictionary.TryGetValue(type, out callbackDictionary))
             {
-                // Needs a delegate with the registered callback's hash code, not the wrapper
-                // stored here.
-                callbackDictionary.Remove(hashCode);
+                // Needs a delegate equal to the registered callback, not the wrapper stored
+                // here.
+                callbackDictionary.Remove(eventCallback);
             }
         }
 
         public void Dispatch<T>(T action = default(T))
         {
             var type = typeof(T);
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
             if (observerDictionary.TryGetValue(type, out callbackDictionary))
             {
-                // Registering another callback for this type from inside a callback changes this
-                // dictionary mid-loop, and the enumerator throws.
-                foreach (var item in callbackDictionary.Values)
+                // Loops over a copy, so a callback may register or unregister callbacks for this
+                // type; the change holds from the next dispatch.
+                foreach (var item in new List<Action<object>>(callbackDictionary.Values))
                     item(action);
             }
             else

@@ -5,11 +5,11 @@ using System.Collections.Generic;
 namespace Sydelio.Common
 {
     /// <summary>
-    /// Int-keyed bus. Each key maps to its callbacks, which are stored by their hash code.
+    /// Int-keyed bus. Each key maps to its callbacks, which are stored by the callback itself.
     /// </summary>
     sealed internal class IntEventBusObject : Service<IntEventBusObject>
     {
-        private readonly Dictionary<int, Dictionary<int, Action<object>>> observerDictionary = new Dictionary<int, Dictionary<int, Action<object>>>();
+        private readonly Dictionary<int, Dictionary<Delegate, Action<object>>> observerDictionary = new Dictionary<int, Dictionary<Delegate, Action<object>>>();
 
         private IntEventBusObject()
         {
@@ -17,68 +17,62 @@ namespace Sydelio.Common
 
         public void Register(int key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-
             // Both callback forms are wrapped as Action<object> so they can share one dictionary
             // per key.
             Action<object> action = (_object) => eventCallback(_object);
-            this.Register(key, hashCode, action);
+            this.Register(key, eventCallback, action);
         }
 
         public void Register(int key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-
             Action<object> action = (_object) => eventCallback();
-            this.Register(key, hashCode, action);
+            this.Register(key, eventCallback, action);
         }
 
         public void UnRegister(int key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-            this.RemoveByHashCode(key, hashCode);
+            this.RemoveCallback(key, eventCallback);
         }
 
         public void UnRegister(int key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-            this.RemoveByHashCode(key, hashCode);
+            this.RemoveCallback(key, eventCallback);
         }
 
-        private void Register(int key, int hashCode, Action<object> action)
+        private void Register(int key, Delegate eventCallback, Action<object> action)
         {
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
 
             if (this.observerDictionary.TryGetValue(key, out callbackDictionary) == false)
             {
-                callbackDictionary = new Dictionary<int, Action<object>>();
+                callbackDictionary = new Dictionary<Delegate, Action<object>>();
                 observerDictionary[key] = callbackDictionary;
             }
 
-            // A callback with the same hash code replaces the stored one instead of adding a
-            // second.
-            callbackDictionary[hashCode] = action;
+            // An equal callback (same method, same target) replaces the stored one instead of
+            // adding a second.
+            callbackDictionary[eventCallback] = action;
         }
 
-        private void RemoveByHashCode(int key, int hashCode)
+        private void RemoveCallback(int key, Delegate eventCallback)
         {
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
             if (observerDictionary.TryGetValue(key, out callbackDictionary))
             {
-                // Removes by hash code, so any delegate with the registered callback's hash code
-                // removes it.
-                callbackDictionary.Remove(hashCode);
+                // Removes by equality, so any delegate with the registered callback's method and
+                // target removes it.
+                callbackDictionary.Remove(eventCallback);
             }
         }
 
         public void Dispatch(int key, object obj = null)
         {
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
             if (observerDictionary.TryGetValue(key, out callbackDictionary))
             {
-                // Adding a callback under this key from inside a callback changes the dictionary
-                // mid-loop, and the enumerator throws.
-                foreach (var item in callbackDictionary.Values)
+                // Loops over a copy, so a callback may register or unregister callbacks under this
+                // key; the change holds from the next dispatch.
+                foreach (var item in new List<Action<object>>(callbackDictionary.Values))
                     item(obj);
             }
             else

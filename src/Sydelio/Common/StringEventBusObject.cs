@@ -10,7 +10,7 @@ namespace Sydelio.Common
     /// </summary>
     sealed internal class StringEventBusObject : Service<StringEventBusObject>
     {
-        private readonly Dictionary<String, Dictionary<int, Action<object>>> observerDictionary = new Dictionary<String, Dictionary<int, Action<object>>>();
+        private readonly Dictionary<String, Dictionary<Delegate, Action<object>>> observerDictionary = new Dictionary<String, Dictionary<Delegate, Action<object>>>();
 
         private StringEventBusObject()
         {
@@ -18,65 +18,59 @@ namespace Sydelio.Common
 
         public void Register(String key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-
             Action<object> action = (_object) => eventCallback(_object);
-            this.Register(key, hashCode, action);
+            this.Register(key, eventCallback, action);
         }
 
         public void Register(String key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-
             Action<object> action = (_object) => eventCallback();
-            this.Register(key, hashCode, action);
+            this.Register(key, eventCallback, action);
         }
 
         public void UnRegister(String key, Action<object> eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-            this.RemoveByHashCode(key, hashCode);
+            this.RemoveCallback(key, eventCallback);
         }
 
         public void UnRegister(String key, Action eventCallback)
         {
-            int hashCode = eventCallback.GetHashCode() ^ eventCallback.Method.GetHashCode();
-            this.RemoveByHashCode(key, hashCode);
+            this.RemoveCallback(key, eventCallback);
         }
 
-        private void Register(String key, int hashCode, Action<object> action)
+        private void Register(String key, Delegate eventCallback, Action<object> action)
         {
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
 
             // A null key makes TryGetValue throw ArgumentNullException, so keys must be non-null.
             if (this.observerDictionary.TryGetValue(key, out callbackDictionary) == false)
             {
-                callbackDictionary = new Dictionary<int, Action<object>>();
+                callbackDictionary = new Dictionary<Delegate, Action<object>>();
                 observerDictionary[key] = callbackDictionary;
             }
 
-            // A callback with the same hash code replaces the stored one rather than adding a
-            // second.
-            callbackDictionary[hashCode] = action;
+            // An equal callback (same method, same target) replaces the stored one rather than
+            // adding a second.
+            callbackDictionary[eventCallback] = action;
         }
 
-        private void RemoveByHashCode(String key, int hashCode)
+        private void RemoveCallback(String key, Delegate eventCallback)
         {
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
             if (observerDictionary.TryGetValue(key, out callbackDictionary))
             {
-                callbackDictionary.Remove(hashCode);
+                callbackDictionary.Remove(eventCallback);
             }
         }
 
         public void Dispatch(String key, object obj = null)
         {
-            Dictionary<int, Action<object>> callbackDictionary;
+            Dictionary<Delegate, Action<object>> callbackDictionary;
             if (observerDictionary.TryGetValue(key, out callbackDictionary))
             {
-                // Adding a callback under this key from inside a callback changes the dictionary
-                // mid-loop, and the enumerator throws.
-                foreach (var item in callbackDictionary.Values)
+                // Loops over a copy, so a callback may register or unregister callbacks under this
+                // key; the change holds from the next dispatch.
+                foreach (var item in new List<Action<object>>(callbackDictionary.Values))
                     item(obj);
             }
             else
