@@ -273,6 +273,8 @@ public class LibraryTests
         game.Wait(0.3f);
         Assert.Empty(pools.GetAllocated(prefab));
         Assert.False(again.gameObject.activeSelf || second.gameObject.activeSelf);
+        // The pool's own copy of a prefab without a PoolBehaviour is a hidden template, never a shot in play.
+        Assert.DoesNotContain(Host.SceneObjects, o => o.activeSelf && o.GetComponent<RecycleAfterTime>());
         pools.Allocate(prefab, root);
         pools.RecycleAll();
         Assert.Empty(pools.GetAllocated(prefab));

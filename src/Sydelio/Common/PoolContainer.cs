@@ -42,8 +42,8 @@ namespace Sydelio.Common
         {
             _rootTransform = rootTransform;
 
-            // Every clone needs a PoolBehaviour. When the prefab lacks one, a scene copy with the
-            // component added becomes the template, and the passed prefab stays untouched.
+            // Every clone needs a PoolBehaviour. When the prefab lacks one, a hidden scene copy with
+            // the component added becomes the template, and the passed prefab stays untouched.
             PoolBehaviour pommel = prefab.GetComponent<PoolBehaviour>();
             //pools work with pommel
             if (pommel == null)
@@ -51,6 +51,7 @@ namespace Sydelio.Common
                 //add <PoolBehaviour> to prefab if it does not derive from <PoolBehaviour>
                 _prefab = GameObject.Instantiate(prefab);
                 _prefab.AddComponent<PoolBehaviour>();
+                _prefab.SetActive(false);
             }
             else
             {
