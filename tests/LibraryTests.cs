@@ -51,7 +51,7 @@ public class LibraryTests
         Assert.Equal((7, 9, 20.5f, 3), (await me.GetPrefInt("coin"), await other.GetPrefInt("coin"),
             await me.GetPrefFloat("damage"), (await me.GetPrefObject<ShipDataInfor>("ship")).Level));
         await me.DeletePref("coin");
-        await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => me.GetPrefInt("coin"));
+        Assert.Equal(0, await me.GetPrefInt("coin"));
         Assert.Equal(9, await other.GetPrefInt("coin"));
     }
 

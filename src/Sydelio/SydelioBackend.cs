@@ -174,6 +174,7 @@ namespace Sydelio
                     UserId = session.UserId
                 }
             });
+            if (!storage.Objects.Any()) return 0;
             var json = storage.Objects.ToList()[0].Value;
             var save = JsonUtility.FromJson<IntPref>(json);
             return save.Value;
@@ -189,6 +190,7 @@ namespace Sydelio
                     UserId = session.UserId
                 }
           });
+            if (!storage.Objects.Any()) return 0f;
             var json = storage.Objects.ToList()[0].Value;
             var save = JsonUtility.FromJson<FLoatPref>(json);
             return save.Value;
@@ -204,6 +206,7 @@ namespace Sydelio
                     UserId = session.UserId
                 }
          });
+            if (!storage.Objects.Any()) return "";
             var json = storage.Objects.ToList()[0].Value;
             var save = JsonUtility.FromJson<StringPref>(json);
             return save.Value;
@@ -219,6 +222,7 @@ namespace Sydelio
                     UserId = session.UserId
                 }
           });
+            if (!storage.Objects.Any()) return default(T);
             var json = storage.Objects.ToList()[0].Value;
             var save = JsonUtility.FromJson<T>(json);
             return save;
