@@ -393,5 +393,12 @@ public class LibraryTests
         Assert.Contains("[ADS] admob_reward_completed (coin)", log);
         Assert.Contains("[ADS] admob_fullscreen_completed (resume)", log);
         Assert.True(Ads.CheckHasVideo());
+
+        // A Unity Ads video that fails to show while online (here its service has no game id) answers the skip-or-fail callback.
+        var unityVideo = (IAds)Activator.CreateInstance(typeof(Ads).Assembly.GetType("Sydelio.Common.UnityVideoReward"), new object[] { null });
+        bool failed = false;
+        try { unityVideo.Show("coin", () => watched = false, () => failed = true); }
+        finally { UnityEngine.Advertisements.Advertisement.Initialize("1234567"); }
+        Assert.Equal((true, true), (watched, failed));
     }
 }

@@ -75,8 +75,8 @@ namespace Sydelio.Common
             Logs.LogErrorFormat("[ADS] Failed on load {0}_{1}_{2} : {3}", "admob", Const.AdsType.FullScreen, Const.AdsAction.Failed, e.Message);
             Const.LogAds("admob", Const.AdsType.FullScreen, Const.AdsAction.Failed, this._position);
             this._isRequesting = false;
-            // Before the first Show, _onFailed is still null, so a failure of the constructor's
-            // preload only logs.
+            // _onFailed is null before the first Show and once a Show has reported completion, so
+            // a failure of the constructor's preload or of a later reload only logs.
             Const.CallCallBack(this._onFailed, "admob", Const.AdsType.FullScreen, Const.AdsAction.Failed, this._position);
         }
 
@@ -93,6 +93,7 @@ namespace Sydelio.Common
         private void OnAdClosed(object sender, EventArgs e)
         {
             Const.LogAds("admob", Const.AdsType.FullScreen, Const.AdsAction.Completed, this._position);
+            this._onFailed = null;
             Const.CallCallBack(this._onAdCompleted, "admob", Const.AdsType.FullScreen, Const.AdsAction.Completed, this._position);
             // Reload straight after closing so the next Show can find a loaded ad.
             this.Request();
@@ -105,7 +106,8 @@ namespace Sydelio.Common
         public void Show(string position = null, Action onAdCompleted = null, Action onSkipOrFailed = null)
         {
             // Nothing blocks the game here. Whenever no ad can be shown, completion is reported.
-            // onSkipOrFailed is used only when a load fails.
+            // onSkipOrFailed is dropped as completion is reported, so no later load failure
+            // answers this Show a second time.
             this._onAdCompleted = onAdCompleted;
             this._onFailed = onSkipOrFailed;
             this._position = position;
@@ -116,6 +118,7 @@ namespace Sydelio.Common
                 // start one and let the game continue.
                 if (this._ad == null)
                 {
+                    this._onFailed = null;
                     this.Request();
                     Const.CallCallBack(this._onAdCompleted, "admob", Const.AdsType.FullScreen, Const.AdsAction.Completed, this._position);
                     Const.LogAds("admob", Const.AdsType.FullScreen, Const.AdsAction.Unavailable, this._position);
@@ -124,6 +127,7 @@ namespace Sydelio.Common
 
                 if (!this.IsLoaded(true))
                 {
+                    this._onFailed = null;
                     Const.CallCallBack(this._onAdCompleted, "admob", Const.AdsType.FullScreen, Const.AdsAction.Completed, this._position);
                     return;
                 }

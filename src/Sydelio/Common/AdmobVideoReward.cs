@@ -68,6 +68,8 @@ namespace Sydelio.Common
         /// </summary>
         private void OnAdClosed(object sender, EventArgs e)
         {
+            // The show has its outcome, so the reload started below answers it no more.
+            this._onFailed = null;
             if (isRewarded)
             {
                 Const.LogAds("admob", Const.AdsType.Reward, Const.AdsAction.Completed, this._position);
@@ -117,9 +119,10 @@ namespace Sydelio.Common
                 this._position = position;
 
                 // If no video is ready, the game gets the skip callback, tagged Unavailable, and
-                // IsLoaded has already started a new load.
+                // IsLoaded has already started a new load, whose failure answers this Show no more.
                 if (!this.IsLoaded(true))
                 {
+                    this._onFailed = null;
                     Const.CallCallBack(this._onSkip, "admob", Const.AdsType.Reward, Const.AdsAction.Unavailable, this._position);
                     return;
                 }

@@ -40,11 +40,7 @@ namespace Sydelio.Common
                     break;
                 case ShowResult.Failed:
                     Const.LogAds("unityads", Const.AdsType.Reward, Const.AdsAction.Failed, position);
-                    if (!Networks.IsInternetConnection())
-                    {
-                        Const.CallCallBack(onFailed, "unityads", Const.AdsType.Reward, Const.AdsAction.Failed, position);
-                    }
-
+                    Const.CallCallBack(onFailed, "unityads", Const.AdsType.Reward, Const.AdsAction.Failed, position);
                     break;
             }
         }
