@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Sydelio;
@@ -50,7 +51,7 @@ public class LibraryTests
         Assert.Equal((7, 9, 20.5f, 3), (await me.GetPrefInt("coin"), await other.GetPrefInt("coin"),
             await me.GetPrefFloat("damage"), (await me.GetPrefObject<ShipDataInfor>("ship")).Level));
         await me.DeletePref("coin");
-        await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => me.GetPrefInt("coin"));
+        Assert.Equal(0, await me.GetPrefInt("coin"));
         Assert.Equal(9, await other.GetPrefInt("coin"));
     }
 
@@ -113,6 +114,65 @@ public class LibraryTests
         Assert.Equal(2, Count(log, "[warn] Unibus.Dispatch failed to send"));
         Assert.Contains("[warn] Unibus.Dispatch failed to send: (key:1, action:)", log);
         Assert.Contains("[warn] Unibus.Dispatch failed to send: (key:win, action:)", log);
+    }
+
+    struct Pong { }
+
+    class Ear
+    {
+        public int Heard;
+        public void Hear(Pong p) => Heard++;
+        public void Hear(object o) => Heard++;
+    }
+
+    [Fact]
+    public void J29_EventBusKeepsTwoListenersWhoseCallbacksShareAHash()
+    {
+        using var game = new TestGame();
+        // Of the many listeners a game makes, two sooner or later share an identity hash, and so their callbacks' hash.
+        var byHash = new Dictionary<int, Ear>();
+        Ear a, b = new Ear();
+        while (!byHash.TryGetValue(RuntimeHelpers.GetHashCode(b), out a)) { byHash[RuntimeHelpers.GetHashCode(b)] = b; b = new Ear(); }
+        foreach (var ear in new[] { a, b })
+        {
+            EventBus.Register<Pong>(ear.Hear);
+            EventBus.Register("Hash", ear.Hear);
+            EventBus.Register(7, ear.Hear);
+        }
+        void DispatchAll() { EventBus.Dispatch(new Pong()); EventBus.Dispatch("Hash"); EventBus.Dispatch(7); }
+        DispatchAll();
+        Assert.Equal((3, 3), (a.Heard, b.Heard));
+        EventBus.UnRegister<Pong>(b.Hear);
+        EventBus.UnRegister("Hash", b.Hear);
+        EventBus.UnRegister(7, b.Hear);
+        DispatchAll();
+        Assert.Equal((6, 3), (a.Heard, b.Heard));
+        EventBus.UnRegister<Pong>(a.Hear);
+        EventBus.UnRegister("Hash", a.Hear);
+        EventBus.UnRegister(7, a.Hear);
+    }
+
+    [Fact]
+    public void J29_EventBusCallbacksMayLeaveOrJoinDuringADispatch()
+    {
+        using var game = new TestGame();
+        var got = new List<string>();
+        Action<object> first = null, second = o => got.Add("second"), late = o => got.Add("late");
+        first = o =>
+        {
+            got.Add("first");
+            EventBus.UnRegister("Join", first);
+            EventBus.Register("Join", late);
+        };
+        EventBus.Register("Join", first);
+        EventBus.Register("Join", second);
+        EventBus.Dispatch("Join");
+        Assert.Equal(new[] { "first", "second" }, got);
+        got.Clear();
+        EventBus.Dispatch("Join");
+        Assert.Equal(new[] { "late", "second" }, got.OrderBy(s => s));
+        EventBus.UnRegister("Join", second);
+        EventBus.UnRegister("Join", late);
     }
 
     class Listener : MonoBehaviour { }
@@ -213,6 +273,8 @@ public class LibraryTests
         game.Wait(0.3f);
         Assert.Empty(pools.GetAllocated(prefab));
         Assert.False(again.gameObject.activeSelf || second.gameObject.activeSelf);
+        // The pool's own copy of a prefab without a PoolBehaviour is a hidden template, never a shot in play.
+        Assert.DoesNotContain(Host.SceneObjects, o => o.activeSelf && o.GetComponent<RecycleAfterTime>());
         pools.Allocate(prefab, root);
         pools.RecycleAll();
         Assert.Empty(pools.GetAllocated(prefab));
@@ -331,5 +393,12 @@ public class LibraryTests
         Assert.Contains("[ADS] admob_reward_completed (coin)", log);
         Assert.Contains("[ADS] admob_fullscreen_completed (resume)", log);
         Assert.True(Ads.CheckHasVideo());
+
+        // A Unity Ads video that fails to show while online (here its service has no game id) answers the skip-or-fail callback.
+        var unityVideo = (IAds)Activator.CreateInstance(typeof(Ads).Assembly.GetType("Sydelio.Common.UnityVideoReward"), new object[] { null });
+        bool failed = false;
+        try { unityVideo.Show("coin", () => watched = false, () => failed = true); }
+        finally { UnityEngine.Advertisements.Advertisement.Initialize("1234567"); }
+        Assert.Equal((true, true), (watched, failed));
     }
 }
