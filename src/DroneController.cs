@@ -34,11 +34,11 @@ public class DroneController : MonoBehaviour
 			CurDrone.gameObject.SetActive(value: false);
 		}
 		CurDrone = base.transform.GetChild(droneIndex).GetComponent<DroneAttack>();
+		CurDrone.gameObject.SetActive(value: true);
 		if (GameController.Instance.IsStarting)
 		{
 			CurDrone.StartAttack();
 		}
-		CurDrone.gameObject.SetActive(value: true);
 	}
 
 	private void HideAllPlayers()

@@ -22,7 +22,7 @@ public class Enemy17Attack : EnemyAttack
 
         for (int j = 0; j < AttackEffect.Length; j++)
         {
-            float angle    = -90f - _diffAngle - (_numberLevel % 2 == 0 ? (anglePerBullet / 2) : (-anglePerBullet / 2));
+            float angle    = -90f - _diffAngle + anglePerBullet / 2;
             Vector2 direct = Vector2.zero;
             direct.y = Mathf.Sin(angle * Mathf.Deg2Rad);
             direct.x = Mathf.Cos(angle * Mathf.Deg2Rad);

@@ -23,17 +23,17 @@ public class Enemy4Attack : EnemyAttack
             
             for (int j = 0; j < AttackEffect.Length; j++)
             {
-                Vector3 direct       = new Vector3(Mathf.Sin(angle), Mathf.Cos(angle));
+                Vector3 direct       = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle));
                 var     bulletTrans  = EnemyBulletPool.Pool.Spawn(BaseBulletPrefab);
                 bulletTrans.position = AttackEffect[j].transform.position;
                 bulletTrans.GetComponent<EnemyBulletMoveDirect>().SetDirect(direct);
             
-                direct       = new Vector3(Mathf.Sin(angle - angleDistance), Mathf.Cos(angle - angleDistance));
+                direct       = new Vector3(Mathf.Cos(angle - angleDistance), Mathf.Sin(angle - angleDistance));
                 bulletTrans  = EnemyBulletPool.Pool.Spawn(BaseBulletPrefab);
                 bulletTrans.position = AttackEffect[j].transform.position;
                 bulletTrans.GetComponent<EnemyBulletMoveDirect>().SetDirect(direct);
 
-                direct       = new Vector3(Mathf.Sin(angle + angleDistance), Mathf.Cos(angle + angleDistance));
+                direct       = new Vector3(Mathf.Cos(angle + angleDistance), Mathf.Sin(angle + angleDistance));
                 bulletTrans  = EnemyBulletPool.Pool.Spawn(BaseBulletPrefab);
                 bulletTrans.position = AttackEffect[j].transform.position;
                 bulletTrans.GetComponent<EnemyBulletMoveDirect>().SetDirect(direct);

@@ -28,8 +28,9 @@ public class Enemy7Attack : EnemyAttack
         IsAttacking = false;
     }
 
-    void OnDisable()
+    public override void OnDisable()
     {
+        base.OnDisable();
         foreach (Tween tween in _tweens)
         {
             tween.Kill();

@@ -27,10 +27,10 @@ public class LayerSprites : MonoBehaviour
             _curIndex++;
             // The index runs from 0 to _numSprites inclusive, giving _numSprites + 1 frames.
             if (_curIndex > _numSprites) _curIndex = 0;
-            // Vertical offset = index × texture height / _numSprites. With 4 sprites and a height
-            // of 256, the offsets are 0, 64, 128, 192 and 256. Using .material changes only this
+            // Vertical offset = index / _numSprites in texture (UV) units. With 4 sprites the
+            // offsets are 0, 0.25, 0.5, 0.75 and 1. Using .material changes only this
             // line's own material copy.
-            _line.material.mainTextureOffset = new Vector2(_line.material.mainTextureOffset.x, _curIndex * _line.material.mainTexture.height / (float)_numSprites);   
+            _line.material.mainTextureOffset = new Vector2(_line.material.mainTextureOffset.x, _curIndex / (float)_numSprites);   
         }
     }
 
@@ -43,7 +43,7 @@ public class LayerSprites : MonoBehaviour
             _curIndex++;
             if (_curIndex > _numSprites) _curIndex = 0;
             // sharedMaterial changes the shared asset, so every renderer using it moves together.
-            _line.sharedMaterial.mainTextureOffset = new Vector2(_line.sharedMaterial.mainTextureOffset.x, _curIndex * _line.sharedMaterial.mainTexture.height / (float)_numSprites);
+            _line.sharedMaterial.mainTextureOffset = new Vector2(_line.sharedMaterial.mainTextureOffset.x, _curIndex / (float)_numSprites);
         }
     }
 }

@@ -222,6 +222,7 @@ public class PlayerController : MonoBehaviour
 
         MoveAppear();
         DroneController.CurDrone.StopAttack();
+        GameController.Instance.IsRevive = true;
 
         StartCoroutine(FadeUndead());
     }

@@ -60,7 +60,7 @@ public class PlayerMovement : MonoBehaviour
 
                 DOTween.Kill(PlayerController.Instance.transform);
             }
-            else if (!GameController.Instance.IsRevive)
+            else if (GameController.Instance.IsRevive)
             {
                 GameController.Instance.IsRevive = false;
                 PlayerController.Instance.StartAttack();

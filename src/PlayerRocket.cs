@@ -76,7 +76,7 @@ public class PlayerRocket : MonoBehaviour
         {
             _target = null;
         }
-        _transform.Translate(_transform.up * Time.deltaTime * _moveSpeed);
+        _transform.Translate(Vector3.up * Time.deltaTime * _moveSpeed);
     }
 
     private void OnDie()

@@ -284,6 +284,30 @@ public class PlayModesTests
         game.Run("release");
     }
 
+    // Drones chosen during play (the test menu's drone buttons) fire at once: drone 5's lightning and drone 2's
+    // beam show, and drone 3's rockets fly the way they face.
+    [Fact]
+    public void DronesChosenDuringPlayFire()
+    {
+        using var game = new TestGame();
+        PlayLevel1(game);
+        var drones = PlayerController.Instance.DroneController.transform;
+        game.Run("call TestMenu.ChangeDrone 4");
+        var lightning = drones.Find("Drone5/Lightning").GetComponent<LineRenderer>();
+        bool shown = false;
+        for (int i = 0; i < 60; i++) { game.Wait(Commands.FrameTime); shown |= lightning.enabled; }
+        Assert.True(shown);
+        game.Run("call TestMenu.ChangeDrone 1", "wait 0.5");
+        Assert.True(drones.Find("Drone2/Beam").GetComponent<LineRenderer>().enabled);
+
+        game.Run("call TestMenu.ChangeDrone 2");
+        for (int i = 0; i < 60 * 20 && DroneBulletPool.Pool._spawned.Count == 0; i++) game.Wait(Commands.FrameTime);
+        var rocket = DroneBulletPool.Pool._spawned[0];
+        Vector3 from = rocket.position;
+        game.Wait(Commands.FrameTime);
+        Assert.True(Vector3.Dot(rocket.up, (rocket.position - from).normalized) > 0.999f, "facing " + rocket.up + ", moved " + (rocket.position - from));
+    }
+
     [Theory]
     [InlineData("ButtonOffset", 0f, 0f)]   // the ship keeps its distance to the finger
     [InlineData("ButtonCenter", 1f, 1f)]   // the ship sits a unit above the finger

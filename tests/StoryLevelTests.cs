@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -143,6 +144,9 @@ public class StoryLevelTests
     public void AShipThatTouchesAnEnemyDiesThenRevivesOnAnExtraLifeElseTheGameEnds()
     {
         using var game = new TestGame();
+        // A player who owns drone 1 and chose it earlier.
+        GameData.Instance.CurrentPlayer.Drones[0].Level = 0;
+        GameData.Instance.PlayerInfo.IndexDrone = 0;
         StartLevel(game, 1);
         var info = GameData.Instance.PlayerInfo;
         info.AddExtraLife(1);
@@ -157,12 +161,14 @@ public class StoryLevelTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shown("UIManager/PopupPage"));
         Assert.True(PlayerController.Instance.gameObject.activeSelf);
+        Assert.Empty(DroneBulletPool.Pool._spawned);
 
-        // The revived ship flies in again, undead for a moment; a touch takes it over and aside.
+        // The revived ship flies in again, undead for a moment; a touch takes it over and aside, and the drone fires again.
         Touch(game, 0, -8);
         DragShipTo(game, new Vector3(-3, -4));
         game.Wait(3);
         Assert.True(PlayerController.Instance.gameObject.activeSelf);
+        Assert.NotEmpty(DroneBulletPool.Pool._spawned);
         FlyIntoAnEnemy(game);
 
         Assert.False(Shown("UIManager/PopupPage"));
@@ -170,6 +176,72 @@ public class StoryLevelTests
         Assert.True(Shown("UIManager/SelectLevelPage"));
         Assert.Equal(0, info.CurrentLevel);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    // After the first touch the guns keep their rate: more touches fire no extra volleys.
+    [Fact]
+    public void TouchesDuringPlayFireNoExtraVolleys()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        game.Run("touch 0 -4", "release", "wait 1");
+        var gun = PlayerController.Instance.CurPlayer;
+        BulletPool.Pool.DespawnAll();
+        for (int i = 0; i < 5; i++) game.Run("touch 0 -4", "release");
+        // Ten frames, less than the gun's fire rate: one volley at most.
+        Assert.InRange(BulletPool.Pool._spawned.Count, 0, gun.BulletLevelsPositionData.LevelPositionInfors[gun.BulletLevel].Infors.Count);
+    }
+
+    // Enemy4's three bullets (Enemy4Attack) and Enemy5's fan (Enemy17Attack, here of an even count) are centred
+    // on straight down.
+    [Fact]
+    public void EnemyFansAreCentredOnStraightDown()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        var enemy4 = EnemyPool.Pool.Spawn(LevelManager.Instance.EnemyPrefabs[3]);
+        var enemy5 = EnemyPool.Pool.Spawn(LevelManager.Instance.EnemyPrefabs[4]);
+        enemy4.position = new Vector3(-2, 3);
+        enemy5.position = new Vector3(2, 3);
+        var fan = enemy5.GetComponent<Enemy17Attack>();
+        const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(Enemy17Attack).GetField("_numberLevel", hidden).SetValue(fan, 4);
+        enemy4.GetComponent<EnemyAttack>().Attack();
+        fan.Attack();
+        game.Wait(0.85f);
+        var direct = typeof(EnemyBulletMoveDirect).GetField("_moveDirect", hidden);
+        foreach (bool rotate in new[] { true, false })
+        {
+            var bullets = EnemyBulletPool.Pool._spawned.Where(b => (b.GetComponent<EnemyBulletRotate>() != null) == rotate).ToList();
+            Assert.Equal(rotate ? 3 : 4, bullets.Count);
+            var sum = bullets.Aggregate(Vector3.zero, (s, b) => s + (Vector3)direct.GetValue(b.GetComponent<EnemyBulletMoveDirect>()));
+            Assert.True(sum.y < 0 && Mathf.Abs(sum.x) < 1e-3f, "the fan sums to " + sum);
+        }
+    }
+
+    // Enemy7's laser (Enemy7Attack, LaserScript) steps its texture through its frames (LayerSprites); an Enemy7
+    // despawned while firing fires again when the pool reuses it.
+    [Fact]
+    public void Enemy7sLaserAnimatesAndFiresAgainWhenItsEnemyIsReused()
+    {
+        using var game = new TestGame();
+        StartLevel(game, 1);
+        var ship = PlayerController.Instance.transform;
+        var enemy = EnemyPool.Pool.Spawn(LevelManager.Instance.EnemyPrefabs[6]);
+        enemy.position = ship.position + new Vector3(3, 4);
+        enemy.GetComponent<EnemyAttack>().Attack();
+        var line = enemy.Find("ViewObj/Laser").GetComponent<LineRenderer>();
+        var offsets = new SortedSet<float>();
+        for (int i = 0; i < 30; i++) { game.Wait(Commands.FrameTime); offsets.Add(line.material.mainTextureOffset.y); }
+        Assert.Equal(new[] { 0f, 0.25f, 0.5f, 0.75f, 1f }, offsets);
+
+        EnemyPool.Pool.Despawn(enemy);
+        game.Wait(0.1f);
+        Assert.Same(enemy, EnemyPool.Pool.Spawn(LevelManager.Instance.EnemyPrefabs[6]));
+        enemy.position = ship.position + new Vector3(0, 4);
+        enemy.GetComponent<EnemyAttack>().Attack();
+        game.Wait(1.1f);
+        Assert.False(ship.gameObject.activeSelf);
     }
 
     // The enemies' hp is their data hp times the level's power over the player's: x2 when the level is the
