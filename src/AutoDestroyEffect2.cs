@@ -22,7 +22,7 @@ public class AutoDestroyEffect2 : MonoBehaviour {
         {
             // Counted from the same start as LiveTime, so with defaults it despawns 3 seconds
             // after enable, 2 seconds after the particles stop.
-            if ((Time.time - startTime) >= _delayRemoveTime + 1)
+            if ((Time.time - startTime) >= _delayRemoveTime + LiveTime)
             {
                 EffectPool.Pool.Despawn(transform);
             }

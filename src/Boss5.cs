@@ -77,7 +77,7 @@ public class Boss5 : Boss
         var w = Yielders.Get(0.3f);
         var diffAngle = 60f;
         var numberBullet = 9;
-        var anglePerBullet = (diffAngle * 2) / numberBullet;
+        var anglePerBullet = (diffAngle * 2) / (numberBullet - 1);
 
         for (int i = 0; i < 2; i++)
         {
@@ -121,7 +121,7 @@ public class Boss5 : Boss
         var w = Yielders.Get(0.3f);
         var diffAngle = 15f;
         var numberBullet = 3;
-        var anglePerBullet = (diffAngle * 2f) / numberBullet;
+        var anglePerBullet = (diffAngle * 2f) / (numberBullet - 1);
         var playerTrans = PlayerController.Instance.transform;
 
         for (int i = 0; i < 2; i++)

@@ -53,7 +53,7 @@ public class Boss5Bullet3 : MonoBehaviour
 			_startTime += Time.deltaTime;
 			
 			if(_isActive) {
-				if(_currentFire <= _numberFire) {
+				if(_currentFire < _numberFire) {
 					_currentFire++;
 					Fire();
 					_isActive = false;

@@ -35,8 +35,9 @@ public class Drone2Attack : DroneAttack
 		_effect.gameObject.SetActive(value: false);
 	}
 
-	private void OnDisable()
+	public override void OnDisable()
 	{
+		base.OnDisable();
 		_lineRenderer.enabled = false;
 		_effect.gameObject.SetActive(value: false);
 	}
@@ -83,6 +84,13 @@ public class Drone2Attack : DroneAttack
 	{
 		base.StartAttack();
 		Attack();
+	}
+
+	public override void StopAttack()
+	{
+		base.StopAttack();
+		_lineRenderer.enabled = false;
+		_effect.gameObject.SetActive(value: false);
 	}
 
 	public override void Attack()

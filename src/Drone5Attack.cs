@@ -70,7 +70,7 @@ public class Drone5Attack : DroneAttack
 		}
 		else
 		{
-			_line.SetPosition(1, _transform.position + Vector3.up * 15f);
+			_line.SetPosition(1, Vector3.up * 15f);
 		}
 		_effect1.transform.position = _transform.position + _line.GetPosition(1);
 	}

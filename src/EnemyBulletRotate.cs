@@ -17,9 +17,7 @@ public class EnemyBulletRotate : EnemyBulletMoveDirect {
 	{
 		Trans.Translate (Vector3.up * Time.deltaTime * _speedRotate / _rotateMass);
 		Trans.Rotate (Vector3.back, _speedRotate * Time.deltaTime);
-		// change bullet position
-		Trans.position += _moveDirect * Time.deltaTime;
-		// check bullet in game screen
+		// change bullet position and check bullet in game screen
 		base.Update();
 	}
 }

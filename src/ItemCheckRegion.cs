@@ -16,7 +16,7 @@ public class ItemCheckRegion : MonoBehaviour
 	private void Update()
 	{
 		List<Transform> spawned = ItemPool.Pool._spawned;
-		for (int i = 0; i < spawned.Count; i++)
+		for (int i = spawned.Count - 1; i >= 0; i--)
 		{
 			if (Vector2.Distance(_transform.position, spawned[i].position) <= _radius)
 			{
