@@ -33,8 +33,6 @@ public class MoveTest : MonoBehaviour {
     [ContextMenu("SetNew")]
     public void SetNew()
     {
-        path = path2;
-
         if(currentI == 0)
         {
             t.ChangeStartValue(path2, -1);
