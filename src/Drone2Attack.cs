@@ -37,9 +37,8 @@ public class Drone2Attack : DroneAttack
 
 	public override void OnDisable()
 	{
+		// The base stops the attack, and StopAttack hides the beam.
 		base.OnDisable();
-		_lineRenderer.enabled = false;
-		_effect.gameObject.SetActive(value: false);
 	}
 
 	public override void Update()
