@@ -41,7 +41,7 @@ namespace Sydelio.Common
                     transform = parent;
                 }
                 while (transform != null);
-                MonoService<T>.mInstance = (T) ((object) null);
+                MonoService<T>.mInstance = null;
             }
             else
             {
@@ -53,7 +53,7 @@ namespace Sydelio.Common
 
         protected virtual void OnDestroy()
         {
-            MonoService<T>.mInstance = (T) ((object) null);
+            MonoService<T>.mInstance = null;
         }
 
 
