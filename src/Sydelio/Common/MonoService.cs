@@ -31,16 +31,16 @@ namespace Sydelio.Common
         {
             if (MonoServiceCreator.IsUnitTestMode)
             {
-                Transform transform = base.transform;
+                Transform current = base.transform;
                 do
                 {
                     // The parent is read before its child is destroyed. The loop destroys this
                     // object and every ancestor up to the root.
-                    Transform parent = transform.parent;
-                    Object.DestroyImmediate(transform.gameObject);
-                    transform = parent;
+                    Transform parent = current.parent;
+                    Object.DestroyImmediate(current.gameObject);
+                    current = parent;
                 }
-                while (transform != null);
+                while (current != null);
                 MonoService<T>.mInstance = null;
             }
             else
