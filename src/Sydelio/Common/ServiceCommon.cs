@@ -74,11 +74,11 @@ namespace Sydelio.Common
   {
     public static T CreateService<T>() where T : class, IService
     {
-      ConstructorInfo[] ctorsPublic = typeof(T).GetConstructors(
+      ConstructorInfo[] nonPublicCtors = typeof(T).GetConstructors(
         BindingFlags.Instance | BindingFlags.NonPublic);
 
       // Get constructor with zero parameters.
-      ConstructorInfo ctorWithZeroParams = System.Array.Find(ctorsPublic, c => c.GetParameters().Length == 0);
+      ConstructorInfo ctorWithZeroParams = System.Array.Find(nonPublicCtors, c => c.GetParameters().Length == 0);
 
       if (ctorWithZeroParams == null) {
         throw new System.Exception("Non-Public Constructor() not found! in " + typeof(T));
