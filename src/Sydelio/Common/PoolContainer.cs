@@ -107,10 +107,10 @@ namespace Sydelio.Common
         {
             if (obj != null)
             {
-                int hasCode = obj.GetInstanceID();
+                int instanceId = obj.GetInstanceID();
                 // Instance IDs block a second recycle, which would push the same node twice and
                 // hand one object out to two callers.
-                if (!_recycleIds.Add(hasCode))
+                if (!_recycleIds.Add(instanceId))
                 {
                     Debug.LogWarning("Object already was recycled", obj.transform.gameObject);
                     return;

@@ -20,13 +20,13 @@ namespace Sydelio.Common
         public PoolBehaviour Allocate(GameObject prefab, Transform rooTransform)
         {
             PoolContainer poolContainer;
-            int hashCode = prefab.GetInstanceID();
+            int instanceId = prefab.GetInstanceID();
             // The root is used only when the container is created. Later calls with another root
             // keep the first one.
-            if (!_containers.TryGetValue(hashCode, out poolContainer))
+            if (!_containers.TryGetValue(instanceId, out poolContainer))
             {
                 poolContainer = PoolContainer.CreatePool(prefab, rooTransform);
-                _containers[hashCode] = poolContainer;
+                _containers[instanceId] = poolContainer;
             }
 
             return poolContainer.Allocate();
@@ -63,8 +63,8 @@ namespace Sydelio.Common
         public IEnumerable<PoolBehaviour> GetAllocated(GameObject prefab)
         {
             PoolContainer poolContainer;
-            int hashCode = prefab.GetInstanceID();
-            if (_containers.TryGetValue(hashCode, out poolContainer))
+            int instanceId = prefab.GetInstanceID();
+            if (_containers.TryGetValue(instanceId, out poolContainer))
             {
                 // Returns a live view of the container's allocated list. A prefab with no
                 // container gets a shared empty sequence.
