@@ -16,8 +16,8 @@ namespace Sydelio
           _instance = FindObjectOfType<T>();
           if (_instance == null)
           {
-            GameObject obj = new GameObject();
-            _instance = obj.AddComponent<T>();
+            GameObject singletonObject = new GameObject();
+            _instance = singletonObject.AddComponent<T>();
           }
         }
         return _instance;
