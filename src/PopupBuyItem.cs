@@ -1,4 +1,3 @@
-using Base.APIs;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
