@@ -121,10 +121,10 @@ public class ShopCoinItem : MonoBehaviour
 
     private void SetupInfoShow(bool isVideo)
     {
-        var rank = GameData.Instance.GetRankInfo().PerchaseBonus;
+        var bonus = GameData.Instance.GetRankInfo().PerchaseBonus;
 
         Icon.sprite = _infor.Icon;
-        TextContent.text = _infor.Content + (rank > float.Epsilon? (" + " + Mathf.CeilToInt((float)((decimal)rank * _infor.Value))): string.Empty);
+        TextContent.text = _infor.Content + (bonus > float.Epsilon? (" + " + Mathf.CeilToInt((float)((decimal)bonus * _infor.Value))): string.Empty);
 
         TextContent.color = isVideo ? Color.white : _type == TypeReward.Coin ? DataConfig.Instance.GoldColor :
             _type == TypeReward.Gem ? DataConfig.Instance.GemColor : DataConfig.Instance.FuelColor;

@@ -53,26 +53,26 @@ public class SpecialPackCoinShop : MonoBehaviour
             _oldPrice.gameObject.SetActive(!_package.Sale.Equals(string.Empty));
             if(Application.internetReachability == NetworkReachability.NotReachable)
             {
-                var s = "$";
+                var currency = "$";
                 float price = _package.Price;
                 float sales = 1 - float.Parse(_package.Sale.Substring(0, _package.Sale.Length - 1)) / 100.0f;
                 var oldPrice = price / sales;
-                _newPrice.text = s + " " + _package.Price.ToString("###,##0.##");
-                _oldPrice.text = s + " " + oldPrice.ToString("###,##0.##");
+                _newPrice.text = currency + " " + _package.Price.ToString("###,##0.##");
+                _oldPrice.text = currency + " " + oldPrice.ToString("###,##0.##");
             }
             else
             {
-                string a = UnityIap.Instance.GetLocalPriceString(_package.Iap);
-                _newPrice.text = a;
-                char s = a[0];
-                if (char.IsDigit(s))
+                string localPrice = UnityIap.Instance.GetLocalPriceString(_package.Iap);
+                _newPrice.text = localPrice;
+                char currency = localPrice[0];
+                if (char.IsDigit(currency))
                 {
-                    s = a[a.Length - 1];
+                    currency = localPrice[localPrice.Length - 1];
                 }
                 float price = UnityIap.Instance.GetLocalPrice(_package.Iap);
                 float sales = 1 - float.Parse(_package.Sale.Substring(0, _package.Sale.Length - 1)) / 100.0f;
                 var oldPrice = price / sales;
-                _oldPrice.text = s + " " + oldPrice.ToString("###,##0.##");
+                _oldPrice.text = currency + " " + oldPrice.ToString("###,##0.##");
             }
             _sale.SetActive(!_package.Sale.Equals(string.Empty));
             _saleNumber.text = _package.Sale;
