@@ -22,10 +22,10 @@ public class AircraftItemShopUi : MonoBehaviour
 
         GameHelper.SetSizeFollowHeight(icon, 86);
 
-        var curState = GameData.Instance.ShipsUpgradeData.GetIndex(data.Name);
+        var shipIndex = GameData.Instance.ShipsUpgradeData.GetIndex(data.Name);
 
         ColorChange._Tolerance =
-            GameData.Instance.CurrentPlayer.Ships[curState].Level >= 0
+            GameData.Instance.CurrentPlayer.Ships[shipIndex].Level >= 0
                 ? 0
                 : 1;
 
@@ -47,11 +47,11 @@ public class AircraftItemShopUi : MonoBehaviour
 
     public void UpdateTextLevel()
     {
-        var curStateAir = GameData.Instance.ShipsUpgradeData.GetIndex(Data.Name);
+        var shipIndex = GameData.Instance.ShipsUpgradeData.GetIndex(Data.Name);
 
-        if (GameData.Instance.CurrentPlayer.Ships[curStateAir].Level >= 0)
+        if (GameData.Instance.CurrentPlayer.Ships[shipIndex].Level >= 0)
         {
-            TextLevel.text = GameData.Instance.CurrentPlayer.Ships[curStateAir].Level + "/" + Data.Levels.Count;
+            TextLevel.text = GameData.Instance.CurrentPlayer.Ships[shipIndex].Level + "/" + Data.Levels.Count;
             ColorChange._Tolerance = 0;
         }
         else

@@ -98,13 +98,13 @@ public class GamePage : PageBase
         IEnumerator CountDownThrow()
         {
                 float deltaTime = .01f;
-                var w = Yielders.Get(deltaTime);
+                var wait = Yielders.Get(deltaTime);
                 float timer = 0;
                 while (timer < _timeBombAvaliable)
                 {
                         timer += Time.deltaTime;
                         ImgColddown.fillAmount = 1 - timer / _timeBombAvaliable;
-                        yield return w;
+                        yield return wait;
 
                 }
                 PlayerController.Instance.canThrowBomb = true;

@@ -37,8 +37,8 @@ public class MissionUIController : MonoBehaviour
         {
             if (i >= AllMission.Count)
             {
-                var achi = Instantiate(UIPrefabs, transform);
-                AllMission.Add(achi);
+                var missionUI = Instantiate(UIPrefabs, transform);
+                AllMission.Add(missionUI);
             }
 
             var index = i;

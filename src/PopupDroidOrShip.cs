@@ -21,9 +21,9 @@ public class PopupDroidOrShip : MonoBehaviour
     {
         for (int i = 0; i < _listObject.Count; i++)
         {
-            int count = i;
+            int index = i;
             _listObject[i].GetComponent<Button>().onClick.AddListener(() => {
-                SetShipDrone(count);
+                SetShipDrone(index);
             });
         }
     }
@@ -73,10 +73,10 @@ public class PopupDroidOrShip : MonoBehaviour
         {
             if (i == _listObject.Count)
             {
-                int count = i;
+                int index = i;
                 _listObject.Add(Instantiate(_droidShip, _content));
                 _listObject[i].GetComponent<Button>().onClick.AddListener(() => {
-                    SetShipDrone(count);
+                    SetShipDrone(index);
                 });
             }
             _listObject[i].SetData(data[i]);

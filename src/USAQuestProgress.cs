@@ -63,9 +63,9 @@ public class USAQuestProgress : MonoBehaviour
         var curDrones = GameData.Instance.CurrentPlayer.Drones;
         for (int i = 0; i < _iconDrone.Length && i < _droneUnlock.Length; i++)
         {
-            bool curDrone = curDrones[_droneUnlock[i]].Level <= -1;
-            _iconDrone[i].color = !curDrone ? _darkColor : Color.white;
-            _iconDrone[i].transform.GetChild(0).gameObject.SetActive(!curDrone);
+            bool isLocked = curDrones[_droneUnlock[i]].Level <= -1;
+            _iconDrone[i].color = !isLocked ? _darkColor : Color.white;
+            _iconDrone[i].transform.GetChild(0).gameObject.SetActive(!isLocked);
 
         }
     }
