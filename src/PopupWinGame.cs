@@ -125,8 +125,7 @@ public class PopupWinGame : MonoBehaviour
                             .SetEase(Ease.Linear);
                     }
 
-                    int coin = GameController.InGameCoin;
-                    GameData.Instance.PlayerInfo.AddGold(coin);
+                    GameData.Instance.PlayerInfo.AddGold(GameController.InGameCoin);
                     this.BtnVideo._Saturation = 0;
                 }, null, .2f);
         }

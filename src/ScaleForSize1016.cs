@@ -22,6 +22,6 @@ public class ScaleForSize1016 : MonoBehaviour
 
     private float Radio()
     {
-        return (float) Camera.main.pixelWidth / (float) Camera.main.pixelHeight;
+        return (float) Camera.main.pixelWidth / Camera.main.pixelHeight;
     }
 }

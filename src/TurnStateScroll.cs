@@ -17,8 +17,7 @@ public class TurnStateScroll : MonoBehaviour
     private void SetOnOffScroll()
     {
         int length = _group.transform.childCount;
-        float optionalOffset = (length - 1) * _group.spacing;
-        float minHeight = optionalOffset;
+        float minHeight = (length - 1) * _group.spacing;
         for (int i = 0; i < length; i++)
         {
             var item = _group.transform.GetChild(i).GetComponent<RectTransform>();

@@ -41,7 +41,7 @@ public class USAQuestProgress : MonoBehaviour
     {
         if(GameData.Instance)
         {
-            _currentProgress.fillAmount = (float)GameData.Instance.PlayerInfo.CurrentLevel / (float)_levelGet;
+            _currentProgress.fillAmount = (float)GameData.Instance.PlayerInfo.CurrentLevel / _levelGet;
             _txtProgress.text = GameData.Instance.PlayerInfo.CurrentLevel + "/" + _levelGet;
 
             _item.Package = GameData.Instance.SpecialData.SpeciallUSA[0];
