@@ -168,31 +168,31 @@ public class GameData : MonoBehaviour
     {
         // Level 0 uses the base CombatPower, and level n uses Levels[n-1]. For example, level 3
         // reads Levels[2].
-        int index = CurrentPlayer.Ships[PlayerInfo.IndexShip].Level;
+        int shipLevel = CurrentPlayer.Ships[PlayerInfo.IndexShip].Level;
         ShipUpgradeData shipData = ShipsUpgradeData.Ships[PlayerInfo.IndexShip];
         int shipCp = 0;
-        if (index == 0)
+        if (shipLevel == 0)
         {
             shipCp = shipData.CombatPower;
         }
         else
         {
-            shipCp = shipData.Levels[index - 1].CombatPower;
+            shipCp = shipData.Levels[shipLevel - 1].CombatPower;
         }
         int droneCp = 0;
         // A negative IndexDrone means no drone is counted, so the drone adds 0 to the combat
         // power.
         if (PlayerInfo.IndexDrone >= 0)
         {
-            int index1 = CurrentPlayer.Drones[PlayerInfo.IndexDrone].Level;
+            int droneLevel = CurrentPlayer.Drones[PlayerInfo.IndexDrone].Level;
             DroneUpgradeData droneData = DronesUpgradeData.Drones[PlayerInfo.IndexDrone];
-            if (index1 == 0)
+            if (droneLevel == 0)
             {
                 droneCp = droneData.CombatPower;
             }
             else
             {
-                droneCp = droneData.Levels[index1 - 1].CombatPower;
+                droneCp = droneData.Levels[droneLevel - 1].CombatPower;
             }
         }
         return shipCp + droneCp;
