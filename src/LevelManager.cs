@@ -502,21 +502,21 @@ public class LevelManager : MonoBehaviour
             var boss = EnemyPool.Pool.Spawn(BossPrefabs[wave.Boss.BossIndex - 1]);
             boss.position = new Vector3(0, 3.43f);
 
-            List<Transform> Trans = new List<Transform>();
+            List<Transform> viewObjs = new List<Transform>();
             for (int i = 0; i < boss.childCount; ++i)
             {
                 if (boss.GetChild(i).transform.name.Contains("ViewObj"))
                 {
-                    Trans.Add(boss.GetChild(i));
+                    viewObjs.Add(boss.GetChild(i));
                 }
             }
 
             bool isComplete = false;
-            for (int ti = 0; ti < Trans.Count; ti++)
+            for (int ti = 0; ti < viewObjs.Count; ti++)
             {
-                Vector3 targetPos = Trans[ti].localPosition;
-                Trans[ti].localPosition = targetPos + Vector3.up * 4f;
-                Trans[ti].DOLocalMoveY(targetPos.y, 2f).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
+                Vector3 targetPos = viewObjs[ti].localPosition;
+                viewObjs[ti].localPosition = targetPos + Vector3.up * 4f;
+                viewObjs[ti].DOLocalMoveY(targetPos.y, 2f).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() =>
                 {
                     if (!isComplete)
                     {
@@ -588,12 +588,12 @@ public class LevelManager : MonoBehaviour
         pathDone();
     }
 
-    private void OnEnemyDieCallBack(Enemy obj)
+    private void OnEnemyDieCallBack(Enemy enemy)
     {
         if (PlayMode != ModePlay.Endless && ArrItems[_curEnemiesDie] != -1)
         {
             var itemBase = ItemPool.Pool.Spawn(ItemPrefab).GetComponent<ItemBase>();
-            itemBase.transform.position = obj.ViewObj.transform.position;
+            itemBase.transform.position = enemy.ViewObj.transform.position;
             itemBase.SetItem(ArrItems[_curEnemiesDie]);
         }
         _curEnemiesDie++;
@@ -908,16 +908,16 @@ public class LevelManager : MonoBehaviour
             }
         }
 
-        var range = Random.Range(0, max);
+        var index = Random.Range(0, max);
         for (int i = 0; i < listItems.Count; i++)
         {
-            while (ArrItems[range] != -1)
+            while (ArrItems[index] != -1)
             {
-                range = Random.Range(0, max);
+                index = Random.Range(0, max);
             }
 
 
-            ArrItems[range] = (int)listItems[i];
+            ArrItems[index] = (int)listItems[i];
         }
 
     }
