@@ -162,7 +162,7 @@ public class GameController : MonoBehaviour
 	[ContextMenu("Change type game")]
 	public static void ChangeTypeGame()
 	{
-		TypeGame = (TypeGame)(TypeGame == global::TypeGame.CombatPower ? 0 : 1);
+		TypeGame = TypeGame == global::TypeGame.CombatPower ? global::TypeGame.DamagePerPercentage : global::TypeGame.CombatPower;
 		Debug.Log("Change to type: " + TypeGame);
 	}
 

@@ -330,7 +330,7 @@ public class LevelManager : MonoBehaviour
         {
             var itemBase = ItemPool.Pool.Spawn(ItemPrefab).GetComponent<ItemBase>();
             itemBase.transform.position = new Vector3(Random.Range(-2f, 2f), GameConfig.Instance.BulletMoveRangY - 1);
-            itemBase.SetItem(1);
+            itemBase.SetItem((int)ItemType.LevelUp);
         }
 
         _waveIndex++;
@@ -752,7 +752,7 @@ public class LevelManager : MonoBehaviour
             
             timer += timeDelay;
 
-            var list = InGameEnemies.FindAll((e) => e.GetComponent<Enemy>().CanAttack).ToList();
+            var list = InGameEnemies.FindAll((e) => e.GetComponent<Enemy>().CanAttack);
 
             for (int i = 0; i < list.Count && i < numberEnemyAttack; i++)
             {
