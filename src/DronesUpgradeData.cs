@@ -7,9 +7,9 @@ public class DronesUpgradeData : ScriptableObject
 {
     public List<DroneUpgradeData> Drones = new List<DroneUpgradeData>();
 
-    public int GetIndex(string shipName)
+    public int GetIndex(string droneName)
     {
-        return Drones.FindIndex(ship => string.Compare(ship.Name, shipName, StringComparison.Ordinal) == 0);
+        return Drones.FindIndex(drone => string.Compare(drone.Name, droneName, StringComparison.Ordinal) == 0);
     }
 }
 

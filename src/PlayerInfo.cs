@@ -225,7 +225,7 @@ public class PlayerInfo
 	public bool UseFuel(int needed)
 	{
 		bool result = Fuel >= needed;
-		bool infuleUi = Fuel >= MaximumFuel;
+		bool wasFuelFull = Fuel >= MaximumFuel;
 		if (result)
 		{
 			Fuel -= needed;
@@ -235,7 +235,7 @@ public class PlayerInfo
 		else
 		{
 		}
-		if (Fuel < MaximumFuel && infuleUi)
+		if (Fuel < MaximumFuel && wasFuelFull)
 		{
 			CountDownController.Instance.CountDownFuel.StartCountDown(true);
 		}
