@@ -96,8 +96,8 @@ public class PathInfor
 
 	public void AddCell(Cell cell)
 	{
-		Cell findList = Cells.Find((Cell c) => { return c.Row == cell.Row && c.Coll == cell.Coll; });
-		if (findList == null)
+		Cell found = Cells.Find((Cell c) => { return c.Row == cell.Row && c.Coll == cell.Coll; });
+		if (found == null)
 		{
 			Cells.Add(cell);
 		}
@@ -105,26 +105,26 @@ public class PathInfor
 
 	public void RemoveCell(Cell cell)
 	{
-		Cell findList = Cells.Find((Cell c) => { return c.Row == cell.Row && c.Coll == cell.Coll; });
-		if (findList != null)
+		Cell found = Cells.Find((Cell c) => { return c.Row == cell.Row && c.Coll == cell.Coll; });
+		if (found != null)
 		{
-			Cells.Remove(findList);
+			Cells.Remove(found);
 		}
 	}
 
 	public void RemoveCell(int row, int coll)
 	{
-		Cell findList = Cells.Find((Cell c) => { return c.Row == row && c.Coll == coll; });
-		if (findList != null)
+		Cell found = Cells.Find((Cell c) => { return c.Row == row && c.Coll == coll; });
+		if (found != null)
 		{
-			Cells.Remove(findList);
+			Cells.Remove(found);
 		}
 	}
 
 	public bool HasCell(int row, int coll)
 	{
-		Cell findList = Cells.Find((Cell c) => { return c.Row == row && c.Coll == coll; });
-		if (findList != null)
+		Cell found = Cells.Find((Cell c) => { return c.Row == row && c.Coll == coll; });
+		if (found != null)
 		{
 			return true;
 		}
@@ -132,10 +132,10 @@ public class PathInfor
 	}
 	public int GetIndex(int row, int coll)
 	{
-		Cell findList = Cells.Find((Cell c) => { return c.Row == row && c.Coll == coll; });
-		if (findList != null)
+		Cell found = Cells.Find((Cell c) => { return c.Row == row && c.Coll == coll; });
+		if (found != null)
 		{
-			return Cells.IndexOf(findList);
+			return Cells.IndexOf(found);
 		}
 		return -1;
 	}
