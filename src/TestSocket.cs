@@ -51,19 +51,19 @@ public class TestSocket : MonoBehaviour
         _socket.SendMatchState(match.Id, 0L, matchDataJson);
     }
     
-    private bool sent = true;
+    private bool _replyPending = true;
     
     private void OnMatchState(object sender, IMatchState state)
     {
         Debug.LogFormat("Match state '{0}'", state);
         Debug.Log(Encoding.UTF8.GetString(state.State));
         // Replies only to the first state received, so two clients do not echo each other forever.
-        if (sent == true)
+        if (_replyPending)
         {
             var matchData = new Dictionary<string, string> { { "hello", "world" } };
             var matchDataJson = JsonWriter.ToJson(matchData);
             _socket.SendMatchState(state.MatchId, 0, matchDataJson);
-            sent = false;
+            _replyPending = false;
         }
     }
 }

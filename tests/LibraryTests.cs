@@ -64,8 +64,8 @@ public class LibraryTests
         Assert.Equal(2, Count(log, "Matched '"));
         // Each sends on joining and replies to the first state it gets, so each receives two.
         Assert.Equal(4, Count(log, "Match state '"));
-        var sent = typeof(TestSocket).GetField("sent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        Assert.Equal(new object[] { false, false }, Host.SceneObjects.Select(o => o.GetComponent<TestSocket>()).Where(s => s).Select(sent.GetValue));
+        var replyPending = typeof(TestSocket).GetField("_replyPending", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Equal(new object[] { false, false }, Host.SceneObjects.Select(o => o.GetComponent<TestSocket>()).Where(s => s).Select(replyPending.GetValue));
         Assert.Equal(2, Count(Logged(game.Commands.Quit), "Socket disconnected."));
     }
 
