@@ -62,13 +62,13 @@ public class PlayerAttack : MonoBehaviour
     public virtual void AttackByButtlet()
     {
         int shipLevel = GameData.Instance.CurrentPlayer.Ships[PlayerController.CurPlayerIndex].Level;
-        float num = (100f + (shipLevel <= 0 ? 0f : GameData.Instance.ShipsUpgradeData.Ships[PlayerController.CurPlayerIndex].Levels[shipLevel - 1].DamageIncrease)) / 100f;
+        float damageScale = (100f + (shipLevel <= 0 ? 0f : GameData.Instance.ShipsUpgradeData.Ships[PlayerController.CurPlayerIndex].Levels[shipLevel - 1].DamageIncrease)) / 100f;
         List<BulletPositionInfor> infors = BulletLevelsPositionData.LevelPositionInfors[BulletLevel].Infors;
         FireRate = BulletLevelsPositionData.LevelPositionInfors[BulletLevel].FireRate;
         for (int i = 0; i < infors.Count; i++)
         {
             Bullet = BulletPool.Pool.Spawn(BulletPrefab, AttackTrans.position + infors[i].Offset, Quaternion.Euler(infors[i].Angle));
-            Bullet.GetComponent<PlayerBullet>().InitBullet(Damage * infors[i].DamScale * num, PlayerIndex, BulletSprite);
+            Bullet.GetComponent<PlayerBullet>().InitBullet(Damage * infors[i].DamScale * damageScale, PlayerIndex, BulletSprite);
             Bullet.localScale = Vector3.one * infors[i].SizeScale;
         }
     }
