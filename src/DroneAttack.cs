@@ -13,9 +13,9 @@ public class DroneAttack : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		DroneUpgradeData droneUpgradeData = GameData.Instance.DronesUpgradeData.Drones[((DroneController.CurDroneIndex < 0) ? 0 : DroneController.CurDroneIndex)];
-		int num = ((GameData.Instance.CurrentPlayer.Drones[(DroneController.CurDroneIndex < 0) ? 0 : DroneController.CurDroneIndex].Level > droneUpgradeData.Levels.Count) ? droneUpgradeData.Levels.Count : GameData.Instance.CurrentPlayer.Drones[(DroneController.CurDroneIndex < 0) ? 0 : DroneController.CurDroneIndex].Level);
-		FireRate = (float)((num <= 0) ? droneUpgradeData.Levels[0].FireRate : droneUpgradeData.Levels[num - 1].FireRate);
-		Damage = ((num > 0) ? droneUpgradeData.Levels[num - 1].Dam : droneUpgradeData.BulletDame);
+		int droneLevel = ((GameData.Instance.CurrentPlayer.Drones[(DroneController.CurDroneIndex < 0) ? 0 : DroneController.CurDroneIndex].Level > droneUpgradeData.Levels.Count) ? droneUpgradeData.Levels.Count : GameData.Instance.CurrentPlayer.Drones[(DroneController.CurDroneIndex < 0) ? 0 : DroneController.CurDroneIndex].Level);
+		FireRate = ((droneLevel <= 0) ? droneUpgradeData.Levels[0].FireRate : droneUpgradeData.Levels[droneLevel - 1].FireRate);
+		Damage = ((droneLevel > 0) ? droneUpgradeData.Levels[droneLevel - 1].Dam : droneUpgradeData.BulletDame);
 	}
 
 	public virtual void OnDisable()
