@@ -60,17 +60,17 @@ public class Drone2Attack : DroneAttack
 				if (Time.time - AttackTime > FireRate)
 				{
 					AttackTime = Time.time;
-					EnemyTriggerDam component = _hit.transform.GetComponent<EnemyTriggerDam>();
-					if ((bool)component)
+					EnemyTriggerDam enemyTrigger = _hit.transform.GetComponent<EnemyTriggerDam>();
+					if (enemyTrigger)
 					{
-						component.EnemyBase.HitDam(Damage);
+						enemyTrigger.EnemyBase.HitDam(Damage);
 					}
 					else
 					{
-						GiftBox component2 = _hit.transform.GetComponent<GiftBox>();
-						if ((bool)component2)
+						GiftBox giftBox = _hit.transform.GetComponent<GiftBox>();
+						if (giftBox)
 						{
-							component2.OnHitBullet(Damage);
+							giftBox.OnHitBullet(Damage);
 						}
 					}
 				}

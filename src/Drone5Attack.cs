@@ -83,31 +83,31 @@ public class Drone5Attack : DroneAttack
 			var spawned = EnemyPool.Pool._spawned;
 			if (spawned.Count > 0)
 			{
-				var transform = spawned.OrderBy((Transform s) => Vector2.Distance(_transform.position, s.position)).ToList()[0];
-				_target = (transform.transform.name.Contains("Boss7") ? transform.GetChild(Random.Range(0, transform.childCount)) : transform);
+				var nearest = spawned.OrderBy((Transform s) => Vector2.Distance(_transform.position, s.position)).ToList()[0];
+				_target = (nearest.transform.name.Contains("Boss7") ? nearest.GetChild(Random.Range(0, nearest.childCount)) : nearest);
 			}
 			_line.enabled = true;
 			_effect1.gameObject.SetActive(value: true);
-			if ((bool)_target && _target.gameObject.activeInHierarchy)
+			if (_target && _target.gameObject.activeInHierarchy)
 			{
-				EnemyTriggerDam component = _target.transform.GetComponent<EnemyTriggerDam>();
-				if ((bool)component)
+				EnemyTriggerDam enemyTrigger = _target.transform.GetComponent<EnemyTriggerDam>();
+				if (enemyTrigger)
 				{
-					component.EnemyBase.HitDam(Damage);
+					enemyTrigger.EnemyBase.HitDam(Damage);
 				}
 				else
 				{
-					EnemyBase component2 = _target.transform.GetComponent<EnemyBase>();
-					if ((bool)component2)
+					EnemyBase enemy = _target.transform.GetComponent<EnemyBase>();
+					if (enemy)
 					{
-						component2.HitDam(Damage);
+						enemy.HitDam(Damage);
 					}
 					else
 					{
-						GiftBox component3 = _target.transform.GetComponent<GiftBox>();
-						if ((bool)component3)
+						GiftBox giftBox = _target.transform.GetComponent<GiftBox>();
+						if (giftBox)
 						{
-							component3.OnHitBullet(Damage);
+							giftBox.OnHitBullet(Damage);
 						}
 					}
 				}
