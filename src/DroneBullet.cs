@@ -33,8 +33,8 @@ public class DroneBullet : MonoBehaviour
 		{
 			coll.GetComponent<EnemyBase>().HitPlayerBullet(Dam);
 		}
-		Transform transform = EffectPool.Pool.Spawn(HitEnemyEffect);
-		transform.position = base.transform.position;
+		Transform effect = EffectPool.Pool.Spawn(HitEnemyEffect);
+		effect.position = base.transform.position;
 		if (OnDie == null)
 		{
 			DroneBulletPool.Pool.Despawn(base.transform);

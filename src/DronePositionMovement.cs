@@ -22,11 +22,11 @@ public class DronePositionMovement : MonoBehaviour
 
 	public void MoveFollowTarget(Vector3 delta)
 	{
-		Vector3 vector = _trans.localPosition + delta * 2f;
-		if (vector.magnitude > _distance)
+		Vector3 position = _trans.localPosition + delta * 2f;
+		if (position.magnitude > _distance)
 		{
-			vector = vector.normalized * _distance;
+			position = position.normalized * _distance;
 		}
-		_trans.localPosition = vector;
+		_trans.localPosition = position;
 	}
 }

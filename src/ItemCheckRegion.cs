@@ -31,8 +31,8 @@ public class ItemCheckRegion : MonoBehaviour
 		if (item.CompareTag("I"))
 		{
 			SoundController.PlaySoundEffect(SoundController.Instance.EatItem);
-			ItemBase component = item.GetComponent<ItemBase>();
-			int id = component.GetId();
+			ItemBase itemBase = item.GetComponent<ItemBase>();
+			int id = itemBase.GetId();
 			if (id == 1)
 			{
 				if (PlayerController.Instance.PlayerBulletLevel < 10)

@@ -21,11 +21,11 @@ public class PathManager : MonoBehaviour
 		foreach (Transform trans in transform)
 		{
 			trans.DOKill();
-			List<Vector3> list = new List<Vector3>();
-			list.AddRange(trans.GetComponent<DOTweenPath>().wps);
+			List<Vector3> positions = new List<Vector3>();
+			positions.AddRange(trans.GetComponent<DOTweenPath>().wps);
 			Paths.Add(new Points
 			{
-				Positions = list
+				Positions = positions
 			});
 		}
 		if (Application.isPlaying)
