@@ -107,7 +107,7 @@ public class Boss : EnemyBase
             {
                 var item = ItemPool.Pool.Spawn(LevelManager.Instance.ItemPrefab).GetComponent<ItemBase>();
                 item.transform.position = ViewObj.position + new Vector3(Random.Range(-1f, 1f), 0f);
-                item.SetItem(1);
+                item.SetItem((int)ItemType.LevelUp);
             }
             _hpPart++;
         }

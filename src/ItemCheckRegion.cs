@@ -33,7 +33,7 @@ public class ItemCheckRegion : MonoBehaviour
 			SoundController.PlaySoundEffect(SoundController.Instance.EatItem);
 			ItemBase itemBase = item.GetComponent<ItemBase>();
 			int id = itemBase.GetId();
-			if (id == 1)
+			if (id == (int)ItemType.LevelUp)
 			{
 				if (PlayerController.Instance.PlayerBulletLevel < 10)
 				{
@@ -41,14 +41,14 @@ public class ItemCheckRegion : MonoBehaviour
 				}
 				PlayerController.Instance.ShowLevelUpEffect();
 			}
-			else if (id == 0)
+			else if (id == (int)ItemType.Super)
 			{
 				PlayerController.Instance.SetSuper();
 				PlayerController.Instance.ShowPowerEffect();
 			}
 			else
 			{
-				id -= 2;
+				id -= (int)ItemType.Ship1;
 				PlayerController.CurPlayerIndex = id;
 				PlayerController.Instance.ChangePlayer(id);
 				PlayerController.Instance.CurPlayer.StartAttack();
