@@ -255,7 +255,7 @@ public class PlayerController : MonoBehaviour
                 _playerMat[i].color = newColor;
             }
 
-            timer += 0.01f;
+            timer += timePerStep;
             yield return w;
         }
 
