@@ -25,7 +25,6 @@ public class Enemy3Attack : EnemyAttack
     private IEnumerator SpawnNormalBullets()
     {
         yield return Yielders.Get(0.8f);
-        float angleDistance = 0.2f;
 
         for (int j = 0; j < AttackEffect.Length; j++)
         {
