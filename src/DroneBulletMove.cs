@@ -13,7 +13,7 @@ public class DroneBulletMove : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (Trans.position.x > GameConfig.Instance.BulletMoveRangX || Trans.position.x < 0f - GameConfig.Instance.BulletMoveRangX || Trans.position.y > GameConfig.Instance.BulletMoveRangY || Trans.position.y < 0f - GameConfig.Instance.BulletMoveRangY)
+		if (Trans.position.x > GameConfig.Instance.BulletMoveRangX || Trans.position.x < -GameConfig.Instance.BulletMoveRangX || Trans.position.y > GameConfig.Instance.BulletMoveRangY || Trans.position.y < -GameConfig.Instance.BulletMoveRangY)
 		{
 			if (DroneBulletPool.Pool.IsSpawned(Trans))
 			{
