@@ -8,7 +8,7 @@ public class DroneController : MonoBehaviour
 
 	private void Awake()
 	{
-		HideAllPlayers();
+		HideAllDrones();
 	}
 
 	public void StartAttack()
@@ -25,7 +25,7 @@ public class DroneController : MonoBehaviour
 	{
 		if (CurDroneIndex == -1 || CurDroneIndex == -2)
 		{
-			HideAllPlayers();
+			HideAllDrones();
 			return;
 		}
 		if (CurDrone != null)
@@ -41,7 +41,7 @@ public class DroneController : MonoBehaviour
 		}
 	}
 
-	private void HideAllPlayers()
+	private void HideAllDrones()
 	{
 		foreach (Transform item in base.transform)
 		{
