@@ -46,16 +46,16 @@ public class Boss5 : Boss
     public override IEnumerator AttackLoop()
     {
         var random = 0;
-        var _curAttackIndex = -1;
+        var lastAttackIndex = -1;
         while (true)
         {
             random = Random.Range(0, 3);
-            while (random == _curAttackIndex)
+            while (random == lastAttackIndex)
             {
                 random = Random.Range(0, 3);
             }
 
-            _curAttackIndex = random;
+            lastAttackIndex = random;
 
             if (random == 0)
             {

@@ -35,10 +35,10 @@ public class EnemyLaser : MonoBehaviour
         Vector3 position = Vector3.zero;
         _tweens.Add(DOVirtual.Float(0, 15f, 2, (value) =>
         {
-            var lines = Physics2D.LinecastAll(transform.position, transform.position + transform.right * value, _layerMask);
-            foreach (RaycastHit2D line in lines)
+            var hits = Physics2D.LinecastAll(transform.position, transform.position + transform.right * value, _layerMask);
+            foreach (RaycastHit2D hit in hits)
             {
-                if (line.transform.CompareTag("P"))
+                if (hit.transform.CompareTag("P"))
                 {
                     PlayerController.Instance.HitPlayer();
                 }

@@ -30,9 +30,9 @@ public class GiftBox : MonoBehaviour
         _direct = speed * Vector3.down;
         _curHp = _maxHp = _hp * hpScale;
 
-        float dang = Random.Range(-45, 45);
+        float angle = Random.Range(-45, 45);
 
-        _transform.eulerAngles = new Vector3(0, 0, dang);
+        _transform.eulerAngles = new Vector3(0, 0, angle);
     }
 
     // Update is called once per frame
